@@ -1,0 +1,84 @@
+using System.Drawing;
+
+namespace QuaviLor.Dashboard.UI.Controls.Menus
+{
+	/// <summary>
+	/// Menu-bar host for MELLANOMenuItem, matching MELLANOContextMenu; top-level items also read
+	/// Parent.BackColor from the control held here.
+	/// </summary>
+	public class MELLANOMainMenu : System.Windows.Forms.MainMenu, ISNPMenuBase
+	{
+		private System.Drawing.Bitmap bmpBg = null;
+    private System.Windows.Forms.Control conParent = null;
+
+    private System.Drawing.Font fonMyFont;
+    private System.Drawing.Color startColor = System.Drawing.Color.Empty;
+    private System.Drawing.Color endColor = System.Drawing.Color.Empty;
+    private System.Drawing.Color sideColor = System.Drawing.Color.Empty;
+    private System.Drawing.Color fontColor = System.Drawing.Color.Empty;
+
+		public MELLANOMainMenu(System.Windows.Forms.Control cParent, System.Drawing.Color StartColor, System.Drawing.Color EndColor, System.Drawing.Color SideColor, System.Drawing.Color FontColor, System.Drawing.Font Font)
+		{
+			startColor = StartColor;
+			endColor = EndColor;
+      sideColor = SideColor;
+      fontColor = FontColor;
+			fonMyFont = Font;
+			// Colours must be set before this call; later changes to StartColor or EndColor need
+			// another CreateActiveBackground call to show in the highlight.
+			CreateActiveBackground(20);
+      conParent = cParent;
+		}
+
+		#region ISNPMenuBase Members
+
+		public System.Drawing.Bitmap bmpActiveBackground
+		{
+			get{ return bmpBg; }
+		}
+    public System.Windows.Forms.Control Parent
+    {
+      get { return conParent; }
+      set { conParent = value; }
+    }
+    public System.Drawing.Color StartColor
+    {
+      get { return startColor; }
+      set { startColor = value; }
+    }
+    public System.Drawing.Color EndColor
+    {
+      get { return endColor; }
+      set { endColor = value; }
+    }
+    public System.Drawing.Color SideColor
+    {
+      get { return sideColor; }
+      set { sideColor = value; }
+    }
+    public System.Drawing.Color FontColor
+    {
+      get { return fontColor; }
+      set { fontColor = value; }
+    }
+    public System.Drawing.Font Font
+    {
+      get { return fonMyFont; }
+      set { fonMyFont = value; }
+    }
+
+		/// <summary>
+		/// Vertical gradient from startColor at the top to endColor at the bottom, 500 pixels wide;
+		/// items scale it to their own bounds.
+		/// </summary>
+		public void CreateActiveBackground(int nItemHeight)
+		{
+			bmpBg = new Bitmap(500, nItemHeight);
+			Graphics grfxBg = Graphics.FromImage(bmpBg);
+			System.Drawing.Drawing2D.LinearGradientBrush lgbBg = new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Rectangle(0, 0, 500, nItemHeight), startColor, endColor, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+
+			grfxBg.FillRectangle(lgbBg, 0, 0, 500, nItemHeight);
+		}
+		#endregion
+	}
+}
