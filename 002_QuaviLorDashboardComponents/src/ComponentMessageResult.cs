@@ -49,5 +49,10 @@ namespace QuaviLor.Dashboard.Components
 		/// Specific message type is disallowed right now.
 		/// </summary>
 		NotDeliveredMessagingDisallowedYourComponent,
+
+		/// <summary>
+		/// The sender or the recipient could not be found, so no component gave a result.
+		/// </summary>
+		NoResult,
 	}
 }

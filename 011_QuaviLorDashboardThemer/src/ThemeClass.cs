@@ -612,16 +612,16 @@ namespace QuaviLor.Dashboard.Themer
 				// The form image is optional. When its file is absent the field stays null, and
 				// callers must expect a null V2FormImage.
 				if (File.Exists(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strFormImage))
-					this.bmpFormImage = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strFormImage);
+					this.bmpFormImage = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strFormImage));
 				// Every image but the form image is loaded without an existence check, so a
 				// missing or unreadable file makes the whole theme fail to load.
-				this.bmpMainBackground = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strBackground);
-				this.bmpComponentBackground = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strComBg);
-				this.bmpComponentTitleBar = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strComTitle);
-				this.bmpComponentButtons = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strComButtons);
-				this.bmpSystemButtons = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strSysButtons);
-				this.bmpScrollButtons = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strScrollButtons);
-				this.bmpStartButtons = new Bitmap(Application.StartupPath + "\\Themes\\" + strTheme + "\\" + theTheme.strStartButton);
+				this.bmpMainBackground = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strBackground));
+				this.bmpComponentBackground = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strComBg));
+				this.bmpComponentTitleBar = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strComTitle));
+				this.bmpComponentButtons = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strComButtons));
+				this.bmpSystemButtons = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strSysButtons));
+				this.bmpScrollButtons = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strScrollButtons));
+				this.bmpStartButtons = new Bitmap(Path.Combine(Application.StartupPath, "Themes", strTheme, theTheme.strStartButton));
 				this.strFontName = theTheme.tfFont.strFontName;
 				this.strTitleFontName = theTheme.tfTitle.strFontName;
 			}

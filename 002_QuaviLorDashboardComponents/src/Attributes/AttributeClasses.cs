@@ -89,7 +89,7 @@ namespace QuaviLor.Dashboard.Components.Attributes
 			// load the right file
 			if (Path.GetExtension(strIconFile) == ".bmp")
 			{
-				bmpIcon = new Bitmap(Application.StartupPath + "\\Images\\" + strIconFile);
+				bmpIcon = new Bitmap(Path.Combine(Application.StartupPath, "Images", strIconFile));
 				format = ImageFormat.Bmp;
 			}
 
@@ -103,19 +103,19 @@ namespace QuaviLor.Dashboard.Components.Attributes
 
 			else if (Path.GetExtension(strIconFile) == ".png")
 			{
-				bmpIcon = new Bitmap(Application.StartupPath + "\\Images\\" + strIconFile);
+				bmpIcon = new Bitmap(Path.Combine(Application.StartupPath, "Images", strIconFile));
 				format = ImageFormat.Png;
 			}
 
 			else if (Path.GetExtension(strIconFile) == ".gif")
 			{
-				bmpIcon = new Bitmap(Application.StartupPath + "\\Images\\" + strIconFile);
+				bmpIcon = new Bitmap(Path.Combine(Application.StartupPath, "Images", strIconFile));
 				format = ImageFormat.Gif;
 			}
 			
 			else if ((Path.GetExtension(strIconFile) == ".jpg") | (Path.GetExtension(strIconFile) == ".jpeg"))
 			{
-				bmpIcon = new Bitmap(Application.StartupPath + "\\Images\\" + strIconFile);
+				bmpIcon = new Bitmap(Path.Combine(Application.StartupPath, "Images", strIconFile));
 				format = ImageFormat.Jpeg;
 			}
 		}
