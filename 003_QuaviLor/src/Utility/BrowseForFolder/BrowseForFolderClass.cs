@@ -10,7 +10,7 @@ namespace Utility.BrowseForFolder
 		/// <summary>
 		/// Kept in a field so that the finalizer can dispose it.
 		/// </summary>
-		private FolderNameEditor.FolderBrowser myFolderBrowser;
+		private System.Windows.Forms.FolderBrowserDialog myFolderBrowser;
 		
 		/// <summary>
 		/// Creates a Browse For Folder Dialog box object and shows it.
@@ -19,12 +19,12 @@ namespace Utility.BrowseForFolder
 		/// <returns>A string that is the folder chosen.</returns>
 		public string BrowseForFolder(string title) 
 		{
-            myFolderBrowser = new FolderBrowser();
+            myFolderBrowser = new System.Windows.Forms.FolderBrowserDialog();
 			myFolderBrowser.Description = title;
-			// The dialog result is ignored, so Cancel returns whatever DirectoryPath holds.
+			// The dialog result is ignored, so Cancel returns whatever SelectedPath holds.
 			myFolderBrowser.ShowDialog();
 
-            string returnString = myFolderBrowser.DirectoryPath;
+            string returnString = myFolderBrowser.SelectedPath;
 
             // Append the trailing "\" (if needed)
             if (returnString.Length > 0 && returnString.Substring(returnString.Length - 1, 1) != @"\")
