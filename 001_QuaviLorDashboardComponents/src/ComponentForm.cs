@@ -118,6 +118,10 @@ namespace QuaviLor.Dashboard.Components
 			
 			try
 			{
+				// Auto-scaling to the font (before OnLoad) also scales the button's position, which
+				// can put it past the right edge; put it back in its corner.
+				if (closeButton != null)
+					closeButton.Location = new Point(Width - 26,13);
 			}
 			catch {} // s'fine.
 		}

@@ -243,14 +243,14 @@ namespace QuaviLor.Dashboard.MediaPlayer10
 		{
 			// Without setting an effect, the drop is refused and DragDrop never fires.
 			if (e.Data.GetDataPresent("FileNameW"))
-				e.Effect = DragDropEffects.Link ;
+				e.Effect = DragDropEffects.Copy ;
 		}
 
 		private void tbMediaInfo_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			if (e.Data.GetDataPresent("FileNameW"))
 			{
-				string[] ss = (string[])e.Data.GetData("FileNameW");
+				string[] ss = (string[])e.Data.GetData(DataFormats.FileDrop);
 				// Only the first dropped file is played.
 				string fileName = ss[0];
 				string strExtension = Path.GetExtension ( fileName);

@@ -59,10 +59,11 @@ namespace QuaviLor.Dashboard.NoteManager2
 		{
 			_data = data;
 
-			SetStyle(ControlStyles.Opaque, true);
-			SetStyle(ControlStyles.DoubleBuffer, true);
+			// A transparent BackColor needs SupportsTransparentBackColor, and Mono drops the
+			// double-buffered paint of a transparent control, so neither Opaque nor DoubleBuffer.
 			SetStyle(ControlStyles.UserPaint, true);
 			SetStyle(ControlStyles.ResizeRedraw, true);
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 			// The host stacks notes by Height, so this 18 sets the row pitch.
 			this.Height = 18;
 			this.Width	= 153;

@@ -68,7 +68,7 @@ namespace QuaviLor.Dashboard.NoteManager2
 
 		public void Serialize()
 		{
-			Serialize(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) 
+			Serialize(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) 
 				+ "\\Dashboard\\ComponentPrefs\\notemanager.dat");
 		}
 
@@ -99,7 +99,7 @@ namespace QuaviLor.Dashboard.NoteManager2
 
 		public void Deserialize()
 		{
-			Deserialize(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) 
+			Deserialize(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) 
 				+ "\\Dashboard\\ComponentPrefs\\notemanager.dat");
 		}
 

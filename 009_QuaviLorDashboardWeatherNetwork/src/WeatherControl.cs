@@ -6,9 +6,7 @@ using System.IO;
 using System.Threading;
 
 using QuaviLor.Dashboard.Components;
-using QuaviLor.Dashboard.Components.Menu;
 using QuaviLor.Dashboard.Components.Attributes;
-using QuaviLor.Dashboard.Components.Interfaces;
 
 namespace QuaviLor.Dashboard.WeatherNetwork {
 	[HasPrefsAttribute]

@@ -6,6 +6,7 @@ using System.IO;
 using QuaviLor.Dashboard.UI;
 using QuaviLor.Dashboard.Installer;
 using QuaviLor.Dashboard.PimsxmlCreator;
+using QuaviLor.Dashboard.Installer.Security;
 
 namespace QuaviLor.Dashboard
 {

@@ -202,7 +202,9 @@ namespace QuaviLor.Dashboard
 				// item is reported as not found.
 				if (System.IO.Path.GetExtension(ifComponents[i].DLLName) == ".dll") 
 				{
-					strDLLName = Application.StartupPath + @"\Downloaded Components\" + ifComponents[i].DLLName;
+					// Path.Combine: Mono looks for the component's references in the folder it
+					// reads from this path, which must use the platform's separator.
+					strDLLName = System.IO.Path.Combine(Application.StartupPath, "Downloaded Components", ifComponents[i].DLLName);
 				} 
 				else if (System.IO.Path.GetExtension(ifComponents[i].DLLName) == ".dul") 
 				{

@@ -1,0 +1,24 @@
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+namespace QuaviLor.Dashboard
+{
+	/// <summary>
+	/// Recovers from a corrupt theme: the default theme is saved and the program restarted.
+	/// </summary>
+	public class ThemeExceptionHandler
+	{
+		public static void HandleThemeException()
+		{
+			PrefsClass prefs = new PrefsClass();
+			PrefsSerializer.Deserialize(ref prefs);
+			prefs.pnPrefs.strCurrentTheme = "V12";
+			PrefsSerializer.Serialize(ref prefs);
+
+			// The starter waits for this process to end, then starts the program again.
+			Process.Start(Path.Combine(Application.StartupPath, "dbstart.exe"), "1500");
+			Application.Exit();
+		}
+	}
+}
