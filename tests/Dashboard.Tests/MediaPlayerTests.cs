@@ -175,6 +175,7 @@ namespace QuaviLor.Dashboard.Tests
 					pnNew.Controls.OfType<Button>().First(b => b.Text == "Add").PerformClick();
 					OnDialog(frmPl, fd =>
 					{
+						Console.WriteLine("DBG2 " + fd.GetType() + " " + string.Join(",", fd.Controls.Cast<Control>().Select(c => c.GetType().Name + ":" + c.Text + ":" + c.Focused)));
 						fd.Controls.OfType<ComboBox>().First(c => c.Focused).Text = strSong;
 						fd.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
 					});
