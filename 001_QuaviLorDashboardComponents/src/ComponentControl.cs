@@ -292,7 +292,8 @@ namespace QuaviLor.Dashboard.Components
 		}
 
 		/// <summary>
-		/// Shows thisComponentMenu as owner-drawn items coloured from the theme.
+		/// Shows thisComponentMenu as owner-drawn items coloured from the theme, as this control's
+		/// right-click menu (without one, the click would open the main window's menu).
 		/// </summary>
 		public void MergeOldMenu()
 		{
@@ -304,6 +305,7 @@ namespace QuaviLor.Dashboard.Components
 			mcmTitleMenu = new MELLANOContextMenu(this, colContext, SystemColors.ControlLightLight, colContext, v2colTextColor, v2fonComponentFont);
 			foreach (MenuItem miItem in thisComponentMenu.MenuItems)
 				mcmTitleMenu.MenuItems.Add(new MELLANOMenuItem(mcmTitleMenu, miItem));
+			this.ContextMenu = mcmTitleMenu;
 		}
 
 		public virtual void ClosingComponent()
@@ -655,7 +657,7 @@ namespace QuaviLor.Dashboard.Components
 		}
 
 		/// <summary>
-		/// Ends a drag at the mouse, or opens the title-bar menu on a right click there.
+		/// Ends a drag at the mouse.
 		/// </summary>
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
@@ -668,10 +670,6 @@ namespace QuaviLor.Dashboard.Components
 				IMainForm mfContainer = GetContainer();
 				if (mfContainer != null)
 					mfContainer.ComponentStoppedMoving(Tag.ToString(), pScreen.X, pScreen.Y);
-			}
-			else if (e.Button == MouseButtons.Right && e.Y < nTitleHeight && mcmTitleMenu != null)
-			{
-				mcmTitleMenu.Show(this, new Point(e.X, e.Y));
 			}
 		}
 

@@ -341,9 +341,13 @@ namespace QuaviLor.Dashboard
 				cc.SwitchSide(strSide);
 		}
 
+		/// <summary>
+		/// Closed after the menu has finished (under Mono, closing inside the menu's own loop
+		/// leaves Application.Run running).
+		/// </summary>
 		private void miExit_Click(object sender, EventArgs e)
 		{
-			Close();
+			BeginInvoke(new MethodInvoker(Close));
 		}
 
 		/// <summary>

@@ -63,6 +63,7 @@ namespace QuaviLor.Dashboard.Tests
 		[Fact]
 		public void InstallsPackageFromFileWithNoDashboardRunning()
 		{
+			FileRegistryChecks.CheckDirectories();
 			string strPackage = MakePackage();
 			string strComponents = Path.Combine(Application.StartupPath, "Downloaded Components");
 			try
@@ -108,12 +109,19 @@ namespace QuaviLor.Dashboard.Tests
 			hl.Start();
 			Thread thServe = new Thread(delegate()
 			{
-				HttpListenerContext ctx = hl.GetContext();
-				if (ctx.Request.Url.AbsolutePath == "/x.pimsxml")
-					ctx.Response.OutputStream.Write(aPackage, 0, aPackage.Length);
-				else
-					ctx.Response.StatusCode = 404;
-				ctx.Response.Close();
+				try
+				{
+					HttpListenerContext ctx = hl.GetContext();
+					if (ctx.Request.Url.AbsolutePath == "/x.pimsxml")
+						ctx.Response.OutputStream.Write(aPackage, 0, aPackage.Length);
+					else
+						ctx.Response.StatusCode = 404;
+					ctx.Response.Close();
+				}
+				catch (Exception)
+				{
+					// No request came: the listener was closed.
+				}
 			});
 			thServe.Start();
 			string strFile = Path.Combine(Path.GetTempPath(), "installertest-download.pimsxml");

@@ -165,17 +165,15 @@ namespace QuaviLor.Dashboard.Tests
 			{
 				try
 				{
-					Console.WriteLine("DBG " + frmPl.GetType() + " " + string.Join(",", frmPl.Controls.Cast<Control>().Select(c => c.GetType().Name + ":" + c.Text)));
 					ListBox lb = frmPl.Controls.OfType<ListBox>().First();
 					ComboBox dd = frmPl.Controls.OfType<ComboBox>().First();
 					Func<string, Button> btn = s => frmPl.Controls.OfType<Button>().First(b => b.Text == s);
-					Panel pnNew = frmPl.Controls.OfType<Panel>().First();
+					Control pnNew = frmPl.Controls["pnPL"];
 					btn("Add PL").PerformClick();
 					pnNew.Controls.OfType<TextBox>().First().Text = "Road Trip";
 					pnNew.Controls.OfType<Button>().First(b => b.Text == "Add").PerformClick();
 					OnDialog(frmPl, fd =>
 					{
-						Console.WriteLine("DBG2 " + fd.GetType() + " " + string.Join(",", fd.Controls.Cast<Control>().Select(c => c.GetType().Name + ":" + c.Text + ":" + c.Focused)));
 						fd.Controls.OfType<ComboBox>().First(c => c.Focused).Text = strSong;
 						fd.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
 					});
