@@ -205,35 +205,39 @@ namespace QuaviLor.Dashboard
 		/// </summary>
 		public void UnpinComponent(object objComponent)
 		{
+			string strFrom = ((IComponentInterface)objComponent).Parent.Name;
 			ccNone.AddComponent(objComponent, true);
-			SaveFeatureGroup(((IComponentInterface)objComponent).MyFeature, "None");
+			SaveFeatureGroup(((IComponentInterface)objComponent).MyFeature, strFrom, "None");
 			occNone.CheckControlHeight();
 		}
 
 		/// <summary>
-		/// Records in prefs.xml that a component moved to the group strLocation ("Top", "None" or
-		/// "Bottom"): its stored entry (with its minimised state) leaves its old group and goes to
-		/// the end of the new one, where its container has just put it.
+		/// Records in prefs.xml that a component moved between the groups ("Top", "None",
+		/// "Bottom"): its stored entry (with its minimised state) leaves strFrom and goes to the
+		/// end of strTo, where its new container has just put it.
 		/// </summary>
-		internal static void SaveFeatureGroup(InstalledFeature ifMoved, string strLocation)
+		internal static void SaveFeatureGroup(InstalledFeature ifMoved, string strFrom, string strTo)
 		{
 			PrefsClass pc = new PrefsClass();
 			PrefsSerializer.Deserialize(ref pc);
-			foreach (InstalledGroup ig in new InstalledGroup[] { pc.igTopPin, pc.igNonePin, pc.igBottomPin })
-			{
-				int nIndex = ig.FindComponent(ifMoved.DLLName);
-				if (nIndex != -1)
-				{
-					ifMoved = ig.ifFeature[nIndex];
-					ig.RemoveFeature(nIndex);
-				}
-			}
+			InstalledGroup igFrom = GetGroup(pc, strFrom);
+			InstalledGroup igTo = GetGroup(pc, strTo);
 
-			InstalledGroup igTo = strLocation == "Top" ? pc.igTopPin : (strLocation == "Bottom" ? pc.igBottomPin : pc.igNonePin);
+			int nIndex = igFrom.FindComponent(ifMoved.DLLName);
+			if (nIndex != -1)
+			{
+				ifMoved = igFrom.ifFeature[nIndex];
+				igFrom.RemoveFeature(nIndex);
+			}
 			ArrayList alFeatures = new ArrayList(igTo.ifFeature == null ? new InstalledFeature[0] : igTo.ifFeature);
 			alFeatures.Add(ifMoved);
 			igTo.ifFeature = (InstalledFeature[])alFeatures.ToArray(typeof(InstalledFeature));
 			PrefsSerializer.Serialize(ref pc);
+		}
+
+		private static InstalledGroup GetGroup(PrefsClass pc, string strLocation)
+		{
+			return strLocation == "Top" ? pc.igTopPin : (strLocation == "Bottom" ? pc.igBottomPin : pc.igNonePin);
 		}
 
 		public void RegisterWindowsMessageNotification(int MessageNumber)

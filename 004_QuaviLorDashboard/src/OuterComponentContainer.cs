@@ -123,7 +123,7 @@ namespace QuaviLor.Dashboard
 		public void PinComponent(object objComponent, string strLocation)
 		{
 			((ComponentContainer)this.Parent.Controls[strLocation]).AddComponent(objComponent, true);
-			MainForm.SaveFeatureGroup(((IComponentInterface)objComponent).MyFeature, strLocation);
+			MainForm.SaveFeatureGroup(((IComponentInterface)objComponent).MyFeature, "None", strLocation);
 			CheckControlHeight();
 		}
 

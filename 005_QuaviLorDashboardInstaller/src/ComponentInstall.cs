@@ -175,7 +175,7 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				try
 				{
-					CompleteComponentInstall(Application.StartupPath + @"\Downloaded Components\" + pimsxml.MainFile, Application.StartupPath);
+					CompleteComponentInstall(Path.Combine(Path.Combine(Application.StartupPath, "Downloaded Components"), pimsxml.MainFile), Application.StartupPath);
 				}
 				catch(ReflectionTypeLoadException)
 				{

@@ -28,6 +28,12 @@ namespace QuaviLor.Dashboard.WeatherNetwork {
 		public WeatherControl() {
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
+
+			// The four border lines around the browser.
+			for (int i = 0; i < this.borderPanel.Length; i++) {
+				this.borderPanel[i] = new Panel();
+				this.borderPanel[i].Parent = this;
+			}
 		}
 
 		protected override void Dispose( bool disposing )
@@ -224,7 +230,7 @@ namespace QuaviLor.Dashboard.WeatherNetwork {
 		// With Height 150, this gives 132, placed from Top 17.
 		this.webBrowser1.Height = this.Height - ( 2 * 9 );
 
-		// A null border panel ends the panel layout here; the browser is already placed.
+		// The browser is placed first; the border lines follow it.
 		try {
 			this.borderPanel[0].Top = this.webBrowser1.Top;
 			this.borderPanel[0].Left = this.webBrowser1.Left;

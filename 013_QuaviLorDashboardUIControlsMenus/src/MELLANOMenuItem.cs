@@ -24,8 +24,11 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 		public MELLANOMenuItem()
 		{
 			base.OwnerDraw = true;
+			// Mono sizes an owner-drawn item through OnMeasureItem only while a MeasureItem handler
+			// is attached; every constructor comes through here.
+			base.MeasureItem += delegate { };
 		}
-    public MELLANOMenuItem(ISNPMenuBase parent, System.Windows.Forms.MenuItem baseItem)
+    public MELLANOMenuItem(ISNPMenuBase parent, System.Windows.Forms.MenuItem baseItem) : this()
     {
       this.baseItem = baseItem;
       menuParent = parent;
@@ -33,7 +36,7 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
       // Only the text is copied at construction; later changes to baseItem.Text do not show here.
       strText = baseItem.Text;
     }
-		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Image Img)
+		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Image Img) : this()
 		{
 			menuParent = parent;
 			base.OwnerDraw = true;
@@ -41,7 +44,7 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 			// The cast throws InvalidCastException unless Img is a Bitmap.
 			bmpImage = (System.Drawing.Bitmap)Img;
 		}
-		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Image Img, System.EventHandler e)
+		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Image Img, System.EventHandler e) : this()
 		{
 			menuParent = parent;
 			base.OwnerDraw = true;
@@ -49,14 +52,14 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 			bmpImage = (System.Drawing.Bitmap)Img;
 			base.Click += e;
 		}
-		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Icon Ico)
+		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Icon Ico) : this()
 		{
 			menuParent = parent;
 			base.OwnerDraw = true;
 			strText = Text;
 			icoIcon = Ico;
 		}
-		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Icon Ico, System.EventHandler e)
+		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.Drawing.Icon Ico, System.EventHandler e) : this()
 		{
 			menuParent = parent;
 			base.OwnerDraw = true;
@@ -64,14 +67,14 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 			icoIcon = Ico;
 			base.Click += e;
 		}
-		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.EventHandler e)
+		public MELLANOMenuItem(ISNPMenuBase parent, string Text, System.EventHandler e) : this()
 		{
 			menuParent = parent;
 			base.OwnerDraw = true;
 			strText = Text;
 			base.Click += e;
 		}
-		public MELLANOMenuItem(ISNPMenuBase parent, string Text)
+		public MELLANOMenuItem(ISNPMenuBase parent, string Text) : this()
 		{
 			menuParent = parent;
 			base.OwnerDraw = true;
