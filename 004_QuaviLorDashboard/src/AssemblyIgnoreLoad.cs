@@ -1,23 +1,13 @@
 namespace QuaviLor.Dashboard
 {
 	/// <summary>
-	/// A component that could not be loaded (or faulted while running): which file, and why.
+	/// A component that could not be loaded (or faulted while running), as MainForm reports it
+	/// and skips it at the next load.
 	/// </summary>
 	public class AssemblyIgnoreLoad
 	{
-		private string strExceptionType;
 		private string strMessage;
 		private string strDLL;
-		/// <summary>
-		/// True when the component's own code or types failed, false when its file could not be
-		/// found or read.
-		/// </summary>
-		private bool bComponentFault;
-
-		public string ExceptionType
-		{
-			get { return strExceptionType; }
-		}
 
 		public string Message
 		{
@@ -32,17 +22,15 @@ namespace QuaviLor.Dashboard
 			get { return strDLL; }
 		}
 
-		public bool ComponentFault
-		{
-			get { return bComponentFault; }
-		}
-
+		/// <summary>
+		/// exceptionType and componentFault (true when the component's own code or types failed
+		/// rather than its file) describe the failure further; the report needs only the file
+		/// and the message.
+		/// </summary>
 		public AssemblyIgnoreLoad(string exceptionType, string message, string dll, bool componentFault)
 		{
-			strExceptionType = exceptionType;
 			strMessage = message;
 			strDLL = dll;
-			bComponentFault = componentFault;
 		}
 	}
 }

@@ -82,52 +82,62 @@ namespace QuaviLor.Dashboard
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			if (FirstRun.CreateFirstRunFiles())
+			try
 			{
+				if (FirstRun.CreateFirstRunFiles())
+				{
+					mainSplash.CloseSplash();
+					DefaultComponentInstall.InstallDefaultSet();
+					return;
+				}
+
+				PrefsClass pc = new PrefsClass();
+				PrefsSerializer.Deserialize(ref pc);
+				strSide = pc.pnPrefs.strSide;
+				PlaceWindow();
+				// A corrupt theme fails here, on this form's load; under Mono a failure in a
+				// container's OnLoad would be handled and this load would go on.
+				ThemeClass tc = new ThemeClass(pc.pnPrefs.strCurrentTheme, true);
+
+				StringCollection scIgnore = new StringCollection();
+				foreach (AssemblyIgnoreLoad ail in alExceptedComponents)
+					scIgnore.Add(ail.DLL);
+
+				// The names let OuterComponentContainer find the pinned containers.
+				ccTop.Name = "Top";
+				ccNone.Name = "None";
+				ccBottom.Name = "Bottom";
+				foreach (ComponentContainer cc in aContainers)
+				{
+					cc.PinLocation = cc.Name;
+					cc.MainSplash = mainSplash;
+					cc.IgnoredComponents = scIgnore;
+					cc.Width = nSidebarWidth;
+				}
+				occNone.Width = nSidebarWidth;
+
+				// Adding a container runs its OnLoad, which reads the theme that LoadApp needs.
+				this.Controls.Add(sbMenu);
+				this.Controls.Add(ccTop);
+				this.Controls.Add(occNone);
+				this.Controls.Add(ccBottom);
+				ThemeForm(tc);
+
+				ArrayList alFailed = new ArrayList();
+				foreach (ComponentContainer cc in aContainers)
+					alFailed.AddRange(cc.LoadApp());
+				ccTop.ComponentSetChanged += new ComponentContainer.ComponentSetChangedHandler(LayoutContainers);
+				ccBottom.ComponentSetChanged += new ComponentContainer.ComponentSetChangedHandler(LayoutContainers);
+				LayoutContainers();
+
+				// Reported once the sidebar is up.
+				BeginInvoke(new MethodInvoker(delegate { ReportFailures(alFailed); }));
+			}
+			finally
+			{
+				// Also before an exception (a corrupt theme) goes on to its dialog and restart.
 				mainSplash.CloseSplash();
-				DefaultComponentInstall.InstallDefaultSet();
-				return;
 			}
-
-			PrefsClass pc = new PrefsClass();
-			PrefsSerializer.Deserialize(ref pc);
-			strSide = pc.pnPrefs.strSide;
-			PlaceWindow();
-
-			StringCollection scIgnore = new StringCollection();
-			foreach (AssemblyIgnoreLoad ail in alExceptedComponents)
-				scIgnore.Add(ail.DLL);
-
-			// The names let OuterComponentContainer find the pinned containers.
-			ccTop.Name = "Top";
-			ccNone.Name = "None";
-			ccBottom.Name = "Bottom";
-			foreach (ComponentContainer cc in aContainers)
-			{
-				cc.PinLocation = cc.Name;
-				cc.MainSplash = mainSplash;
-				cc.IgnoredComponents = scIgnore;
-				cc.Width = nSidebarWidth;
-			}
-			occNone.Width = nSidebarWidth;
-
-			// Adding a container runs its OnLoad, which reads the theme that LoadApp needs.
-			this.Controls.Add(sbMenu);
-			this.Controls.Add(ccTop);
-			this.Controls.Add(occNone);
-			this.Controls.Add(ccBottom);
-			ThemeForm();
-
-			ArrayList alFailed = new ArrayList();
-			foreach (ComponentContainer cc in aContainers)
-				alFailed.AddRange(cc.LoadApp());
-			ccTop.ComponentSetChanged += new ComponentContainer.ComponentSetChangedHandler(LayoutContainers);
-			ccBottom.ComponentSetChanged += new ComponentContainer.ComponentSetChangedHandler(LayoutContainers);
-			LayoutContainers();
-
-			mainSplash.CloseSplash();
-			// Reported once the sidebar is up.
-			BeginInvoke(new MethodInvoker(delegate { ReportFailures(alFailed); }));
 		}
 
 		/// <summary>
@@ -151,13 +161,13 @@ namespace QuaviLor.Dashboard
 		}
 
 		/// <summary>
-		/// The theme's background and menu button (taken from the Top container's theme).
+		/// The theme's background and menu button. The button images are copied to 32 bits per
+		/// pixel: libgdiplus draws nothing of the theme's 24-bit 97x24 cuts with a colour key.
 		/// </summary>
-		private void ThemeForm()
+		private void ThemeForm(ThemeClass tc)
 		{
-			ThemeClass tc = ccTop.CurrentTheme;
 			this.BackgroundImage = tc.V2MainBackground;
-			sbMenu.Images = new Bitmap[] { tc.V2StartButton, tc.V2StartButtonHighlight, tc.V2StartButtonDown };
+			sbMenu.Images = new Bitmap[] { new Bitmap(tc.V2StartButton), new Bitmap(tc.V2StartButtonHighlight), new Bitmap(tc.V2StartButtonDown) };
 			sbMenu.SetBounds(0, 0, tc.V2StartButton.Width, tc.ControlHeight);
 		}
 
@@ -325,7 +335,7 @@ namespace QuaviLor.Dashboard
 			ccTop.ChangeTheme(strTheme);
 			occNone.ChangeTheme(strTheme);
 			ccBottom.ChangeTheme(strTheme);
-			ThemeForm();
+			ThemeForm(ccTop.CurrentTheme);
 			LayoutContainers();
 		}
 

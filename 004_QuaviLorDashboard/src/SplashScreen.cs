@@ -54,8 +54,8 @@ namespace QuaviLor.Dashboard.UI
 
 		/// <summary>
 		/// Closes the splash from any thread; one that is not up yet closes as soon as it is.
-		/// Waits (up to 2 s) for an open splash to close, since Mono deadlocks when
-		/// Application.Exit closes it from another thread.
+		/// Waits (up to 2 s) for an open splash to close: under Mono, a splash still open on its
+		/// thread deadlocks Application.Exit and dialogs shown meanwhile.
 		/// </summary>
 		public void CloseSplash()
 		{

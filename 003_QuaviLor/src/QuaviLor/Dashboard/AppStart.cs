@@ -160,12 +160,13 @@ namespace QuaviLor.Dashboard
                 if (e.Exception.InnerException != null)
                 {
                     // The inner exception is scanned first. The outer scan still runs, so one
-                    // crash can add two ignore entries for the same name.
+                    // crash can add two ignore entries for the same name. Under Mono a wrapper
+                    // frame has no method; such frames are skipped.
                     stackTrace = new StackTrace(e.Exception.InnerException);
 				
                     for (int i=0;i<stackTrace.FrameCount;i++)
                     {
-                        if (eh.IsThisFromAComponent(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
+                        if (stackTrace.GetFrame(i).GetMethod() != null && eh.IsThisFromAComponent(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
                         {
                             AssemblyIgnoreLoad ail = new AssemblyIgnoreLoad(e.Exception.InnerException.GetType().FullName, e.Exception.Message, name, true);
                             mainForm.ExceptedComponents.Add(ail);
@@ -180,7 +181,7 @@ namespace QuaviLor.Dashboard
 			
                 for (int i=0;i<stackTrace.FrameCount;i++)
                 {
-                    if (eh.IsThisFromAComponent(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
+                    if (stackTrace.GetFrame(i).GetMethod() != null && eh.IsThisFromAComponent(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
                     {
                         AssemblyIgnoreLoad ail = new AssemblyIgnoreLoad(e.Exception.GetType().FullName, e.Exception.Message, name, true);
                         mainForm.ExceptedComponents.Add(ail);
@@ -238,7 +239,7 @@ namespace QuaviLor.Dashboard
                     // Reuses the outer stack trace. name stays empty if no program module matches.
                     for (i=0;i<stackTrace.FrameCount;i++)
                     {
-                        if (eh.IsThisAProgramModule(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
+                        if (stackTrace.GetFrame(i).GetMethod() != null && eh.IsThisAProgramModule(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
                         {
                             break;
                         }
