@@ -161,13 +161,12 @@ namespace QuaviLor.Dashboard
 		}
 
 		/// <summary>
-		/// The theme's background and menu button. The button images are copied to 32 bits per
-		/// pixel: libgdiplus draws nothing of the theme's 24-bit 97x24 cuts with a colour key.
+		/// The theme's background and menu button.
 		/// </summary>
 		private void ThemeForm(ThemeClass tc)
 		{
 			this.BackgroundImage = tc.V2MainBackground;
-			sbMenu.Images = new Bitmap[] { new Bitmap(tc.V2StartButton), new Bitmap(tc.V2StartButtonHighlight), new Bitmap(tc.V2StartButtonDown) };
+			sbMenu.Images = new Bitmap[] { tc.V2StartButton, tc.V2StartButtonHighlight, tc.V2StartButtonDown };
 			sbMenu.SetBounds(0, 0, tc.V2StartButton.Width, tc.ControlHeight);
 		}
 
