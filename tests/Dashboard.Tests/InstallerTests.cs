@@ -40,7 +40,7 @@ namespace QuaviLor.Dashboard.Tests
 		/// <summary>
 		/// Runs a call that shows modal message boxes, closing each one as it appears.
 		/// </summary>
-		private static void CloseDialogsDuring(ThreadStart call)
+		internal static void CloseDialogsDuring(ThreadStart call)
 		{
 			System.Windows.Forms.Timer tmClose = new System.Windows.Forms.Timer();
 			tmClose.Interval = 300;
