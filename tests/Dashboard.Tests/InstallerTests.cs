@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Threading;
 using System.Windows.Forms;
+using QuaviLor.Dashboard.Components;
 using QuaviLor.Dashboard.Installer;
 using QuaviLor.Dashboard.PimsxmlCreator;
 using Xunit;
@@ -61,35 +63,38 @@ namespace QuaviLor.Dashboard.Tests
 		}
 
 		[Fact]
-		public void InstallsPackageFromFileWithNoDashboardRunning()
+		public void EachComponentPackageInstallsFromFileAndLoadsInTheSidebar()
 		{
 			FileRegistryChecks.CheckDirectories();
-			string strPackage = MakePackage();
-			string strComponents = Path.Combine(Application.StartupPath, "Downloaded Components");
+			PrefsClass pc = new PrefsClass();
+			PrefsSerializer.Serialize(ref pc);
+			Form frm = new Form();
 			try
 			{
-				CloseDialogsDuring(delegate { ComponentInstall.InstallFromFile(strPackage); });
-
-				Assert.True(File.Exists(Path.Combine(strComponents, strDll)));
-				Assert.True(File.Exists(Path.Combine(Path.Combine(Application.StartupPath, "Images"), "installertest.bmp")));
-				PrefsClass pc = new PrefsClass();
+				foreach (string strPackage in Directory.GetFiles(Path.Combine(Application.StartupPath, "..", "packages"), "*.pimsxml"))
+					CloseDialogsDuring(delegate { ComponentInstall.InstallFromFile(strPackage); });
 				PrefsSerializer.Deserialize(ref pc);
-				Assert.NotEqual(-1, pc.igNonePin.FindComponent(strDll));
-				Assert.Contains(pc.dcDepends.dDepends, d => d.strFile == "installertest.bmp" && d.strComponent == strDll);
-				ExtraPimsXml epx = new ExtraPimsXml();
-				ExtraSerializer.Deserialize(ref epx, Path.Combine(strComponents, strDll + ".extra"));
-				Assert.Equal("help@example.org", epx.SupportEmail);
+				Assert.Contains(pc.dcDepends.dDepends, d => d.strFile == "AxWMPLib.dll" && d.strComponent == "QuaviLor.Dashboard.MediaPlayer10.dll");
+				Assert.True(File.Exists(Path.Combine(Application.StartupPath, "Images", "weather.bmp")));
+
+				ComponentContainer cc = new ComponentContainer();
+				cc.PinLocation = "None";
+				cc.MainSplash = new QuaviLor.Dashboard.UI.SplashScreen();
+				frm.Controls.Add(cc);
+				frm.Show();
+				Assert.Empty(cc.LoadApp());
+				Assert.Equal(new[] { "Media Player 10", "Note Manager 3", "Weather Network" }, cc.Controls.Cast<IComponentInterface>().Select(c => c.ComponentTitle).OrderBy(t => t));
 			}
 			finally
 			{
-				PrefsClass pc = new PrefsClass();
-				PrefsSerializer.Deserialize(ref pc);
-				pc.igNonePin.RemoveFeature(strDll);
-				pc.dcDepends.RemoveDependenciesForComponent(strDll);
+				frm.Dispose();
+				foreach (Dependency d in pc.dcDepends.dDepends)
+				{
+					File.Delete(Path.Combine(Application.StartupPath, "Downloaded Components", d.strFile));
+					File.Delete(Path.Combine(Application.StartupPath, "Images", d.strFile));
+				}
+				pc = new PrefsClass();
 				PrefsSerializer.Serialize(ref pc);
-				File.Delete(Path.Combine(strComponents, strDll));
-				File.Delete(Path.Combine(strComponents, strDll + ".extra"));
-				File.Delete(Path.Combine(Path.Combine(Application.StartupPath, "Images"), "installertest.bmp"));
 			}
 		}
 
