@@ -105,7 +105,7 @@ namespace QuaviLor.Dashboard.UI
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			e.Graphics.DrawString("Codename: Dashboard", new Font(this.Font.FontFamily, 14), Brushes.White, 12, 10);
+			e.Graphics.DrawString("Dashboard", new Font(this.Font.FontFamily, 14), Brushes.White, 12, 10);
 			e.Graphics.DrawString("Loading components...", this.Font, Brushes.White, 14, 40);
 			lock (objLock)
 			{
