@@ -62,8 +62,16 @@ namespace QuaviLor.Dashboard
 
 		public void AddFeature(string strDLL, int nHeight, string strTitle)
 		{
+			AddFeature(new InstalledFeature(strDLL, false, nHeight, strTitle));
+		}
+
+		/// <summary>
+		/// Appends an entry as it is (a component moved from another group keeps its state).
+		/// </summary>
+		public void AddFeature(InstalledFeature ifNew)
+		{
 			ArrayList alFeatures = new ArrayList(ifFeature == null ? new InstalledFeature[0] : ifFeature);
-			alFeatures.Add(new InstalledFeature(strDLL, false, nHeight, strTitle));
+			alFeatures.Add(ifNew);
 			ifFeature = (InstalledFeature[])alFeatures.ToArray(typeof(InstalledFeature));
 		}
 

@@ -238,9 +238,7 @@ namespace QuaviLor.Dashboard
 				ifMoved = igFrom.ifFeature[nIndex];
 				igFrom.RemoveFeature(nIndex);
 			}
-			ArrayList alFeatures = new ArrayList(igTo.ifFeature == null ? new InstalledFeature[0] : igTo.ifFeature);
-			alFeatures.Add(ifMoved);
-			igTo.ifFeature = (InstalledFeature[])alFeatures.ToArray(typeof(InstalledFeature));
+			igTo.AddFeature(ifMoved);
 			PrefsSerializer.Serialize(ref pc);
 		}
 

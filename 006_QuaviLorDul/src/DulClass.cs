@@ -28,10 +28,7 @@ namespace QuaviLor.Dul
 		{
 			try
 			{
-				System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(DulClass), "http://www.schemas.example/xml/schema/dul.xsd");
-				System.IO.StreamReader r = new System.IO.StreamReader(strFile);
-				theData = (DulClass)s.Deserialize(r);
-				r.Close();
+				theData = (DulClass)ControlSerializer.Deserialize(typeof(DulClass), strFile);
 			}
 			catch (System.InvalidOperationException ex) {System.Windows.Forms.MessageBox.Show(ex.ToString()); }
 		}
