@@ -355,6 +355,8 @@ namespace QuaviLor.Dashboard.Components
 			if (Height != nTitleHeight && Height > 0)
 				nLastHeight = Height;
 			Height = nTitleHeight;
+			if (ifMyFeature != null)
+				ifMyFeature.Minimized = true;
 			SetButtonImages();
 			IMainForm mfContainer = GetContainer();
 			if (mfContainer != null)
@@ -371,6 +373,8 @@ namespace QuaviLor.Dashboard.Components
 		{
 			if (nLastHeight > nTitleHeight)
 				Height = nLastHeight;
+			if (ifMyFeature != null)
+				ifMyFeature.Minimized = false;
 			SetButtonImages();
 			IMainForm mfContainer = GetContainer();
 			if (mfContainer != null)

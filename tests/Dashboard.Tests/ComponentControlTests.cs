@@ -124,8 +124,9 @@ namespace QuaviLor.Dashboard.Tests
 		}
 
 		[Fact]
-		public void DragOntoAnotherComponentReorders()
+		public void DragOntoAnotherComponentReordersAndKeepsTheMinimisedState()
 		{
+			((ComponentButton)typeof(ComponentControl).GetField("minMaxButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a)).InvokeClick();
 			Mouse(a, "OnMouseDown", 10, 5);
 			Mouse(a, "OnMouseMove", 10, 40);
 			Assert.True(a.BeingDragged);
@@ -138,6 +139,7 @@ namespace QuaviLor.Dashboard.Tests
 			Assert.Equal(60, a.Top);
 			Assert.Equal("CcTestB.dll", ReadPrefs().igNonePin.ifFeature[0].DLLName);
 			Assert.Equal("CcTestA.dll", ReadPrefs().igNonePin.ifFeature[1].DLLName);
+			Assert.True(ReadPrefs().igNonePin.ifFeature[1].Minimized);
 		}
 
 		[Fact]

@@ -40,6 +40,7 @@ namespace QuaviLor.Dashboard.Tests
 				Compile("PtCompA", "public int Ask() { return ((IMainForm)Parent).FindComponent(\"X\"); }");
 				Compile("PtCompB", "");
 				Compile("PtCompBad", "public PtCompBad() { throw new Exception(); }");
+				Compile("PtCompBad2", "public PtCompBad2() { throw new Exception(); }");
 			}
 			Directory.CreateDirectory(strComponentDir);
 			foreach (string s in Directory.GetFiles(strBuildDir))
@@ -154,12 +155,12 @@ namespace QuaviLor.Dashboard.Tests
 		}
 
 		[Fact]
-		public void ComponentWhoseConstructorThrowsIsReportedOnceAndDropped()
+		public void ComponentsWhoseConstructorsThrowAreReportedAndOnlyTheyAreDropped()
 		{
-			Prefs("Right", "N:PtCompBad.dll", "N:PtCompB.dll");
+			Prefs("Right", "N:PtCompBad.dll", "N:PtCompBad2.dll", "N:PtCompB.dll");
 			Start(delegate(Form f) { f.Close(); });
 
-			Assert.Equal("ComponentExceptionForm", alDialogs.Cast<Form>().Single().GetType().Name);
+			Assert.Equal(new[] { "ComponentExceptionForm", "ComponentExceptionForm" }, alDialogs.Cast<Form>().Select(f => f.GetType().Name).ToArray());
 			Assert.Equal(new[] { "PtCompB.dll" }, Prefs(null).igNonePin.ifFeature.Select(x => x.DLLName).ToArray());
 			Assert.Equal("PtCompB", Component("None").GetType().Name);
 		}

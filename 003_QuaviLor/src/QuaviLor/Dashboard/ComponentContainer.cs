@@ -321,15 +321,14 @@ namespace QuaviLor.Dashboard
                                     switch(this.strPinLocation)
                                     {
 										case "Top":
-											// This removes the feature by its index i in the group
-											// that was just read, not by its name.
-											pc.igTopPin.RemoveFeature(i);
+											// By name: an earlier removal may have shortened the group.
+											pc.igTopPin.RemoveFeature(ifComponents[i].DLLName);
 											break;
 										case "Bottom":
-											pc.igBottomPin.RemoveFeature(i);
+											pc.igBottomPin.RemoveFeature(ifComponents[i].DLLName);
 											break;
 										case "None":
-											pc.igNonePin.RemoveFeature(i);
+											pc.igNonePin.RemoveFeature(ifComponents[i].DLLName);
 											break;
 									}
 									
@@ -1268,7 +1267,8 @@ namespace QuaviLor.Dashboard
 
 		/// <summary>
 		/// Lowers the parent form's TopMost while a drag is under way. The panels from the dragged
-		/// one down are moved up by its height to close the gap it leaves.
+		/// one down are moved up by its height to close the gap it leaves. The group keeps its
+		/// size and place until the drop (no timed resize).
 		/// </summary>
 		public void ComponentDragging(int Tag)
 		{
@@ -1276,6 +1276,7 @@ namespace QuaviLor.Dashboard
 
 			bTopMost = ParentForm.TopMost;
 			ParentForm.TopMost = false;
+			timer1.Enabled = false;
 
 			for(int i = 0; i < alComponents.Count; i++)
 			{
@@ -1505,6 +1506,7 @@ namespace QuaviLor.Dashboard
 		public bool ComponentStoppedMoving(string strTag, int nLeft, int nTop)
 		{
 			ParentForm.TopMost = bTopMost;
+			timer1.Enabled = true;
 
 			Point pControlPoint = this.PointToClient(new Point(nLeft, nTop));
 			for(int i = 0; i < alComponents.Count; i++)
