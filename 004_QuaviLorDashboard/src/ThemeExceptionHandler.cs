@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
@@ -16,9 +17,12 @@ namespace QuaviLor.Dashboard
 			prefs.pnPrefs.strCurrentTheme = "V12";
 			PrefsSerializer.Serialize(ref prefs);
 
-			// The starter waits for this process to end, then starts the program again.
+			// The starter waits for this process to end, then starts the program again. The process
+			// ends here: under Mono, Application.Exit inside a load or a click leaves
+			// Application.Run running (or waits on the splash screen's thread), and the rest of a
+			// failing load would raise the theme failure, and start the starter, again.
 			Process.Start(Path.Combine(Application.StartupPath, "dbstart.exe"), "1500");
-			Application.Exit();
+			Environment.Exit(0);
 		}
 	}
 }

@@ -182,7 +182,7 @@ namespace QuaviLor.Dashboard.Installer
 				}
 				MessageBox.Show("Component installation is complete.", "Install Done", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
-			else
+			else if(!bAlreadyExists)
 				SendMessage(Convert.ToInt32(lhwnd),1024,pcSettings.igNonePin.ifFeature.Length - 1,iRestartRequired);
 		}
 		private static void CompleteComponentInstall(string strAssembly, string strDBPath)

@@ -160,6 +160,38 @@ namespace QuaviLor.Dashboard.Tests
 			Assert.DoesNotContain("<InstallComponent ", Download("/missing.pimsxml"));
 		}
 
+		/// <summary>
+		/// An overwrite of a pinned component while a sidebar window is open: the files are
+		/// written, and nothing is added to the Installed group or sent to load.
+		/// </summary>
+		[Fact]
+		public void OverwriteWithTheSidebarRunningAddsNothing()
+		{
+			FileRegistryChecks.CheckDirectories();
+			PrefsClass pc = new PrefsClass();
+			pc.igTopPin.AddFeature(strDll, 100, "");
+			PrefsSerializer.Serialize(ref pc);
+			Form frm = new Form();
+			frm.Text = "Codename: Dashboard";
+			frm.Show();
+			try
+			{
+				Assert.NotEqual(0u, ComponentInstall.FindWindow(null, "Codename: Dashboard"));
+				CloseDialogsDuring(delegate { ComponentInstall.InstallFromFile(MakePackage(), true); });
+				PrefsSerializer.Deserialize(ref pc);
+				Assert.Empty(pc.igNonePin.ifFeature ?? new InstalledFeature[0]);
+				Assert.True(File.Exists(Path.Combine(Application.StartupPath, "Images", "installertest.bmp")));
+			}
+			finally
+			{
+				frm.Dispose();
+				foreach (string s in new[] { "Downloaded Components/" + strDll, "Downloaded Components/" + strDll + ".extra", "Images/installertest.bmp" })
+					File.Delete(Path.Combine(Application.StartupPath, s));
+				pc = new PrefsClass();
+				PrefsSerializer.Serialize(ref pc);
+			}
+		}
+
 		[Fact]
 		public void RefusesFileThatIsNoPackage()
 		{
