@@ -167,7 +167,9 @@ namespace QuaviLor.Dashboard
 			form.ComponentName = therule.theData.Version.AssemblyTitle;
 
 			form.Show();
-			// Refresh paints the window before the blocking compile holds the UI thread.
+			// The window is painted before the blocking compile holds the UI thread (under Mono it
+			// is mapped and painted only once its messages are handled).
+			Application.DoEvents();
 			form.Refresh();
 
 			if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(strBinary)))

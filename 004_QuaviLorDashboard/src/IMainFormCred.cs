@@ -4,7 +4,8 @@ using QuaviLor.Dashboard.Installer.Security;
 namespace QuaviLor.Dashboard
 {
 	/// <summary>
-	/// The high-security check made by every container call that a component can reach.
+	/// The high-security check on the assembly that calls into a container; most container calls
+	/// that a component can reach make it first.
 	/// </summary>
 	public class IMainFormCred
 	{

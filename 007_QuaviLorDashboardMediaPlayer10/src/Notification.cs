@@ -79,9 +79,12 @@ namespace QuaviLor.Dashboard.MediaPlayer10
 			Show();
 		}
 
+		/// <summary>
+		/// The timer runs on until the close takes (closing disposes it): under Mono a window that
+		/// a modal dialog has disabled ignores the close.
+		/// </summary>
 		private void tmClose_Tick(object sender, EventArgs e)
 		{
-			tmClose.Stop();
 			Close();
 		}
 

@@ -138,6 +138,10 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 		/// </summary>
 		protected override void OnDrawItem(System.Windows.Forms.DrawItemEventArgs e)
 		{
+			// Mono leaves NoAccelerator out of the state (Windows sets it for a menu used with the
+			// mouse); it is added here so that the state tests below see the same flags.
+			if((e.State & System.Windows.Forms.DrawItemState.NoAccelerator) == 0)
+				e = new System.Windows.Forms.DrawItemEventArgs(e.Graphics, e.Font, e.Bounds, e.Index, e.State | System.Windows.Forms.DrawItemState.NoAccelerator);
 			Rectangle oBounds = new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height);
 			StringFormat oSFormat = new StringFormat();
 			oSFormat.LineAlignment = System.Drawing.StringAlignment.Center;
