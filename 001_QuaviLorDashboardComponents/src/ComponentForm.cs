@@ -209,6 +209,11 @@ namespace QuaviLor.Dashboard.Components
 			}
 			catch (NullReferenceException) {}
 			catch (ExternalException) {}
+			p.Dispose();
+			sb.Dispose();
+			sb2.Dispose();
+			if (sf != this.Font)
+				sf.Dispose();
 		}
 		#endregion
 

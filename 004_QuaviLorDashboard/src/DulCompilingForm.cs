@@ -109,12 +109,8 @@ namespace QuaviLor.Dashboard
 			String strBuffer = sr.ReadToEnd();
 			sr.Close();
 
-			byte[] aBuffer = new byte[strBuffer.Length];
-
-			// Each char maps to one byte, so a char above 255 makes Convert.ToByte throw
-			// OverflowException.
-			for (int i = 0; i < strBuffer.Length; i++)
-				aBuffer[i] = Convert.ToByte(strBuffer[i]);
+			// UTF-8 gives every char its bytes (one byte each for ASCII).
+			byte[] aBuffer = System.Text.Encoding.UTF8.GetBytes(strBuffer);
 
 			System.Security.Cryptography.MD5CryptoServiceProvider md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
 			byte[] aMD5Output = md5.ComputeHash(aBuffer);
@@ -175,23 +171,28 @@ namespace QuaviLor.Dashboard
 			if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(strBinary)))
 				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(strBinary));
 
-			DulCreator dulc = new DulCreator();
-			dulc.Debug = true;
-			dulc.ProjectFile = strDulFile;
-			dulc.OutputFile = strBinary;
-			dulc.CreateAssembly();
+			try
+			{
+				DulCreator dulc = new DulCreator();
+				dulc.Debug = true;
+				dulc.ProjectFile = strDulFile;
+				dulc.OutputFile = strBinary;
+				dulc.CreateAssembly();
 
-			// Add the "DLL".
-			DulComponentClass component = new DulComponentClass();
-			component.ComponentBinary = strBinary;
-			component.Hash = strHash;
+				// Add the "DLL".
+				DulComponentClass component = new DulComponentClass();
+				component.ComponentBinary = strBinary;
+				component.Hash = strHash;
 
-			this.data.AddComponent(component);
+				this.data.AddComponent(component);
 
-			// Serialize to the XML file.
-			this.Serialize();
-
-			form.Close();
+				// Serialize to the XML file.
+				this.Serialize();
+			}
+			finally
+			{
+				form.Close();
+			}
 
 			return strBinary;
 		}

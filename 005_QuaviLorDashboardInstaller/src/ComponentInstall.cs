@@ -90,7 +90,8 @@ namespace QuaviLor.Dashboard.Installer
 			for(int index = 0; index < pimsxml.NumberOfFiles; index++)
 			{
 				string _fld = pimsxml.GetFileFolder(index);
-				string _name = pimsxml.GetFileName(index);
+				// The name alone, so a file is written only into its install folder.
+				string _name = Path.GetFileName(pimsxml.GetFileName(index).Replace('\\', Path.DirectorySeparatorChar));
 				if(_fld == "Components")
 				{
 					try
@@ -103,8 +104,9 @@ namespace QuaviLor.Dashboard.Installer
 						MessageBox.Show("The component you are attempting to install is currently in use. Dashboard must restart to install this component.", "Restart Required", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						Process[] procs = Process.GetProcessesByName("dbstart");
 						SendMessage(Convert.ToInt32(lhwnd),1025,0,0);
-						// wait for the starter process to close
-						procs[0].WaitForExit();						
+						// wait for the starter process to close, if it runs
+						if(procs.Length != 0)
+							procs[0].WaitForExit();						
 						try
 						{
 							pimsxml.SaveFile(Application.StartupPath + @"\Downloaded Components\" + _name, index);
@@ -130,8 +132,9 @@ namespace QuaviLor.Dashboard.Installer
 						MessageBox.Show("The component you are attempting to install is currently in use. Dashboard must restart to install this component.", "Restart Required", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						Process[] procs = Process.GetProcessesByName("dbstart");
 						SendMessage(Convert.ToInt32(lhwnd),1025,0,0);
-						// wait for the starter process to close
-						procs[0].WaitForExit();	
+						// wait for the starter process to close, if it runs
+						if(procs.Length != 0)
+							procs[0].WaitForExit();	
 						try
 						{
 							pimsxml.SaveFile(Application.StartupPath + @"\Images\" + _name, index);

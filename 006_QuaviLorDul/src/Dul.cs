@@ -65,9 +65,9 @@ namespace QuaviLor.Dul
 			strOut += id+ ".AllowDrop = " + AllowDrop.ToString().ToLower() + ";"+ Environment.NewLine;
 			if(Cursor != "")
 				strOut += id + ".Cursor = " + Cursor +";"+ Environment.NewLine;
-			// A BringToFront call is emitted for every value except "Yes", including when the
-			// element is absent, because the field's default is "Yes".
-			if(BringToFront != "Yes")
+			// A BringToFront call is emitted for "Yes", which is also the value when the element
+			// is absent.
+			if(BringToFront == "Yes")
 				strOut += id +".BringToFront();"+ Environment.NewLine;
 			if(Contextmenu != "")
 				strOut += id +".ContextMenu = "+ Contextmenu + ";"+ Environment.NewLine;
@@ -292,11 +292,8 @@ namespace QuaviLor.Dul
 			try
 			{
 				System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InnerDulDBControl), "http://www.schemas.example/xml/schema/dul.xsd");
-				// If Deserialize throws, the reader is not closed before the catch, so the file
-				// handle stays open until finalisation.
-				System.IO.StreamReader r = new System.IO.StreamReader(strFile);
-				theData = (InnerDulDBControl)s.Deserialize(r);
-				r.Close();
+				using (System.IO.StreamReader r = new System.IO.StreamReader(strFile))
+					theData = (InnerDulDBControl)s.Deserialize(r);
 
 				// -- Add flowpanels back in (since added through Controls)
 				if (theData.flowPanels != null && theData.flowPanels.Length > 0)
@@ -467,13 +464,10 @@ namespace QuaviLor.Dul
 			if (!MaximizeBox) maximizebox = MaximizeBox;
 			if (!ControlBox) controlbox = ControlBox;
 			if (!ShowInTaskbar) showintaskbar = ShowInTaskbar;
-			// FormBorderStyle defaults to "Sizable", never empty unless the file writes it so, so
-			// after loading the element value nearly always replaces the attribute. For example,
-			// the attribute "None" with no element still ends as "Sizable".
-			if (FormBorderStyle != "") formborderstyle = FormBorderStyle;
-			// The same rule applies here: the element's default "Manual" overrides any
-			// startposition attribute unless the file sets the element to empty.
-			if (StartPosition != "") startposition = StartPosition;
+			// As with the other fields, an element that keeps its default ("Sizable", "Manual")
+			// leaves the attribute as it is, so the attribute "None" with no element stays "None".
+			if (FormBorderStyle != "Sizable") formborderstyle = FormBorderStyle;
+			if (StartPosition != "Manual") startposition = StartPosition;
 			if (OnLoad2 != "") OnLoad = OnLoad2;
 			if (OnActivate2 != "") OnActivate = OnActivate2;
 			if (OnDeactivate2 != "") OnDeactivate = OnDeactivate2;
@@ -501,9 +495,8 @@ namespace QuaviLor.Dul
 			try
 			{
 				System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InnerDulForm), "http://www.schemas.example/xml/schema/dul.xsd");
-				System.IO.StreamReader r = new System.IO.StreamReader(strFile);
-				theData = (InnerDulForm)s.Deserialize(r);
-				r.Close();
+				using (System.IO.StreamReader r = new System.IO.StreamReader(strFile))
+					theData = (InnerDulForm)s.Deserialize(r);
 
 				// -- Add flowpanels back in (since added through Controls)
 				if (theData.flowPanels != null && theData.flowPanels.Length > 0)
@@ -629,9 +622,8 @@ namespace QuaviLor.Dul
 			// No default namespace is given here, unlike the other serializers. A project file
 			// written with the namespace would fail to match the "Assembly" root.
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InnerDulProject));
-			System.IO.StreamReader r = new System.IO.StreamReader( Filename );
-			theData = (InnerDulProject)s.Deserialize( r );
-			r.Close();
+			using (System.IO.StreamReader r = new System.IO.StreamReader( Filename ))
+				theData = (InnerDulProject)s.Deserialize( r );
 		}
 	}
 }
@@ -751,9 +743,8 @@ namespace QuaviLor.Dul
 			try
 			{
 				System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InnerDulUserControl), "http://www.schemas.example/xml/schema/dul.xsd");
-				System.IO.StreamReader r = new System.IO.StreamReader(strFile);
-				theData = (InnerDulUserControl)s.Deserialize(r);
-				r.Close();
+				using (System.IO.StreamReader r = new System.IO.StreamReader(strFile))
+					theData = (InnerDulUserControl)s.Deserialize(r);
 
 				// -- Add flowpanels back in (since added through Controls)
 				if (theData.flowPanels != null && theData.flowPanels.Length > 0)
@@ -869,9 +860,8 @@ namespace QuaviLor.Dul
 		public static void Deserialize(ref AssemblyDulFile theData, string strFile)
 		{
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(AssemblyDulFile), "http://www.schemas.example/xml/schema/dul.xsd");
-			System.IO.StreamReader r = new System.IO.StreamReader(strFile);
-			theData = (AssemblyDulFile)s.Deserialize(r);
-			r.Close();
+			using (System.IO.StreamReader r = new System.IO.StreamReader(strFile))
+				theData = (AssemblyDulFile)s.Deserialize(r);
 		}
 	}
 

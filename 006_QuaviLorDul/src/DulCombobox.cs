@@ -67,7 +67,7 @@ namespace QuaviLor.Dul
 			string strOut="";		
 
 			// Items are added before SelectedIndex is set, since the index must refer to an
-			// existing item. With no items and SelectedItem 0 the generated assignment still runs.
+			// existing item. With no items no index is set.
 			if(Listitem !=null && Listitem.Length !=0 )
 			{
 				for(int x=0;x<Listitem.Length;x++)
@@ -77,12 +77,13 @@ namespace QuaviLor.Dul
 				}
 			}
 
-			strOut += id +".SelectedIndex = "+ SelectedItem +";"+ Environment.NewLine;
+			if(Listitem !=null && Listitem.Length !=0 )
+				strOut += id +".SelectedIndex = "+ SelectedItem +";"+ Environment.NewLine;
 			// DropDownStyle must name a ComboBoxStyle member; the default gives
 			// ComboBoxStyle.DropDown.
 			strOut += id +".DropDownStyle = ComboBoxStyle."+ DropDownStyle +";"+ Environment.NewLine;
 			if(OnSelectedItemChanged != "")
-				strOut += id+".SelectedItemChanged += new System.EventHandler("+OnSelectedItemChanged+");"+ Environment.NewLine;
+				strOut += id+".SelectedIndexChanged += new System.EventHandler("+OnSelectedItemChanged+");"+ Environment.NewLine;
 			if(OnKeyDown != "")
 				strOut += id+".KeyDown += new System.Windows.Forms.KeyEventHandler("+OnKeyDown+");"+ Environment.NewLine;
 			if(OnKeyUp != "")

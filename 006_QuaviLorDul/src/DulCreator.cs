@@ -22,13 +22,13 @@ namespace QuaviLor.Dul
 		/// <summary>
 		/// Once true, no later generated file writes a Main method. CreateAssembly sets it for DLL
 		/// targets, and the first window, user control or component file written sets it for EXE
-		/// targets. CreateAssembly does not clear it.
+		/// targets. CreateAssembly clears it at the start of each build.
 		/// </summary>
 		private bool bMainDefined = false;
 		/// <summary>
 		/// Once true, no later generated file writes the assembly-level version attributes. This
 		/// keeps each attribute to a single occurrence in the compiled assembly, since a second
-		/// copy would fail compilation. CreateAssembly does not clear it.
+		/// copy would fail compilation. CreateAssembly clears it at the start of each build.
 		/// </summary>
 		private bool bVersionDefined = false;
 
@@ -102,6 +102,10 @@ namespace QuaviLor.Dul
 		/// </summary>
 		public void CreateAssembly ()
 		{		
+			// Each build starts afresh, also on a creator that has built before.
+			bMainDefined = false;
+			bVersionDefined = false;
+			slFiles.Clear();
 			// Filled either by deserializing a .dulproj file or by reading the elements of a plain
 			// XML project file. All later steps read only theProject.theData.
 			DulProject theProject = new DulProject();
@@ -598,7 +602,7 @@ namespace QuaviLor.Dul
 			if (newFile.theData.OnClosed != "")
 				newWriter.WriteLine ("\t\tthis.Closed += new System.EventHandler(" + newFile.theData.OnClosed + ");");
 			if (newFile.theData.OnClosing != "")
-				newWriter.WriteLine ("\t\tthis.Closing += new System.EventHandler(" + newFile.theData.OnClosing + ");");
+				newWriter.WriteLine ("\t\tthis.Closing += new System.ComponentModel.CancelEventHandler(" + newFile.theData.OnClosing + ");");
 			if (newFile.theData.OnEnter != "")	
 				newWriter.WriteLine ("\t\tthis.Enter += new System.EventHandler(" + newFile.theData.OnEnter + ");");
 			if (newFile.theData.OnLeave != "")	
@@ -610,7 +614,7 @@ namespace QuaviLor.Dul
 			if (newFile.theData.OnMouseLeave != "")
 				newWriter.WriteLine ("\t\tthis.MouseLeave += new System.EventHandler(" + newFile.theData.OnMouseLeave + ");");
 			if (newFile.theData.OnMouseHover != "")
-				newWriter.WriteLine ("\t\tthis.MouseHover += new System.Windows.Forms.MouseEventHandler(" + newFile.theData.OnMouseHover + ");");
+				newWriter.WriteLine ("\t\tthis.MouseHover += new System.EventHandler(" + newFile.theData.OnMouseHover + ");");
 			if (newFile.theData.OnMouseMove != "")
 				newWriter.WriteLine ("\t\tthis.MouseMove += new System.Windows.Forms.MouseEventHandler(" + newFile.theData.OnMouseMove + ");");
 			if (newFile.theData.OnMouseUp != "")
@@ -954,7 +958,7 @@ namespace QuaviLor.Dul
 			if (newFile.theData.OnClosed != "")
 				newWriter.WriteLine ("\t\tthis.Closed += new System.EventHandler(" + newFile.theData.OnClosed + ");");
 			if (newFile.theData.OnClosing != "")
-				newWriter.WriteLine ("\t\tthis.Closing += new System.EventHandler(" + newFile.theData.OnClosing + ");");
+				newWriter.WriteLine ("\t\tthis.Closing += new System.ComponentModel.CancelEventHandler(" + newFile.theData.OnClosing + ");");
 			if (newFile.theData.OnEnter != "")	
 				newWriter.WriteLine ("\t\tthis.Enter += new System.EventHandler(" + newFile.theData.OnEnter + ");");
 			if (newFile.theData.OnLeave != "")	
@@ -966,7 +970,7 @@ namespace QuaviLor.Dul
 			if (newFile.theData.OnMouseLeave != "")
 				newWriter.WriteLine ("\t\tthis.MouseLeave += new System.EventHandler(" + newFile.theData.OnMouseLeave + ");");
 			if (newFile.theData.OnMouseHover != "")
-				newWriter.WriteLine ("\t\tthis.MouseHover += new System.Windows.Forms.MouseEventHandler(" + newFile.theData.OnMouseHover + ");");
+				newWriter.WriteLine ("\t\tthis.MouseHover += new System.EventHandler(" + newFile.theData.OnMouseHover + ");");
 			if (newFile.theData.OnMouseMove != "")
 				newWriter.WriteLine ("\t\tthis.MouseMove += new System.Windows.Forms.MouseEventHandler(" + newFile.theData.OnMouseMove + ");");
 			if (newFile.theData.OnMouseUp != "")
@@ -1265,7 +1269,7 @@ namespace QuaviLor.Dul
 			if (newFile.theData.OnClosed != "")
 				newWriter.WriteLine ("\t\tthis.Closed += new System.EventHandler(" + newFile.theData.OnClosed + ");");
 			if (newFile.theData.OnClosing != "")
-				newWriter.WriteLine ("\t\tthis.Closing += new System.EventHandler(" + newFile.theData.OnClosing + ");");
+				newWriter.WriteLine ("\t\tthis.Closing += new System.ComponentModel.CancelEventHandler(" + newFile.theData.OnClosing + ");");
 			if (newFile.theData.OnEnter != "")	
 				newWriter.WriteLine ("\t\tthis.Enter += new System.EventHandler(" + newFile.theData.OnEnter + ");");
 			if (newFile.theData.OnLeave != "")	
@@ -1277,7 +1281,7 @@ namespace QuaviLor.Dul
 			if (newFile.theData.OnMouseLeave != "")
 				newWriter.WriteLine ("\t\tthis.MouseLeave += new System.EventHandler(" + newFile.theData.OnMouseLeave + ");");
 			if (newFile.theData.OnMouseHover != "")
-				newWriter.WriteLine ("\t\tthis.MouseHover += new System.Windows.Forms.MouseEventHandler(" + newFile.theData.OnMouseHover + ");");
+				newWriter.WriteLine ("\t\tthis.MouseHover += new System.EventHandler(" + newFile.theData.OnMouseHover + ");");
 			if (newFile.theData.OnMouseMove != "")
 				newWriter.WriteLine ("\t\tthis.MouseMove += new System.Windows.Forms.MouseEventHandler(" + newFile.theData.OnMouseMove + ");");
 			if (newFile.theData.OnMouseUp != "")

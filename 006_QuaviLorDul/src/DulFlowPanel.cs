@@ -45,6 +45,7 @@ namespace QuaviLor.Dul
 				case "Combobox":alControls.Add(ControlSerializer.Deserialize(typeof(DulCombobox),path));break;
 				case "Linklabel":alControls.Add(ControlSerializer.Deserialize(typeof(DulLinklabel),path));break;
 			}
+			File.Delete(path);
 		}
 		/// <summary>
 		/// Use this function to sort all of the dynamically created controls
@@ -86,6 +87,16 @@ namespace QuaviLor.Dul
 			if(textboxes != null)
 				for(int i=0;i<textboxes.Length;i++)
 					r = r + "\t\tprivate TextBox " + textboxes[i].id + " = new TextBox();";
+			if(linklabels != null)
+				for(int i=0;i<linklabels.Length;i++)
+					r = r + "\t\tprivate LinkLabel " + linklabels[i].id + " = new LinkLabel();";
+			if(radioGroups != null)
+				for(int i=0;i<radioGroups.Length;i++)
+				{
+					r = r + "\t\tprivate Panel " + radioGroups[i].id + " = new Panel();";
+					for(int i2=0;i2<radioGroups[i].buttons.Length;i2++)
+						r = r + "\t\tprivate RadioButton " + radioGroups[i].buttons[i2].id + " = new RadioButton();";
+				}
 			return r;
 		}
 		public string GetResizeCode()

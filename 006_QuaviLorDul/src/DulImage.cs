@@ -40,8 +40,8 @@ namespace QuaviLor.Dul
 			if(ImgRef != "")
 				temp = temp + id + ".Image = " + ImgRef + ";" + Environment.NewLine;
 			else if(Src != "")
-				temp = temp + id + ".Image = new Bitmap(\"" + Src + "\");" + Environment.NewLine;
-			else 
+				temp = temp + id + ".Image = new Bitmap(@\"" + Src + "\");" + Environment.NewLine;
+			else if(SrcDyn != "")
 				temp = temp + id + ".Image = new Bitmap(" + SrcDyn + ");" + Environment.NewLine;
 			temp = temp + id + ".SizeMode = " + SizeMode + ";" + Environment.NewLine;
 			temp = temp + base.GetSource(strParent);

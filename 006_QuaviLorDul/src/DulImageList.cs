@@ -27,8 +27,10 @@ namespace QuaviLor.Dul
 		public override string GetSource()
 		{
 			string temp = "";
-			temp = temp + id + ".ImageSize = new Size(" + SizeX + "," + SizeY + ");" + Environment.NewLine;
-			temp = temp + id + ".TransparentColor = " + TransColor + ";" + Environment.NewLine;
+			if(SizeX != "" && SizeY != "")
+				temp = temp + id + ".ImageSize = new Size(" + SizeX + "," + SizeY + ");" + Environment.NewLine;
+			if(TransColor != "")
+				temp = temp + id + ".TransparentColor = " + TransColor + ";" + Environment.NewLine;
 			temp = temp + id + ".ColorDepth = ColorDepth.Depth32Bit;" + Environment.NewLine;
 			if(Add != null)
 				foreach(string s in Add)

@@ -30,7 +30,7 @@ namespace QuaviLor.Dul
 			string temp = "";
 			if(items != null && items.Length != 0)
 				for(int i=0;i<items.Length;i++)
-					temp = temp + id + ".Items.Add(" + items[i].Text + ");" + Environment.NewLine;
+					temp = temp + id + ".Items.Add(\"" + items[i].Text + "\");" + Environment.NewLine;
 			if(OnSelectedItemChanged != "")
 				temp = temp + id + ".SelectedIndexChanged += new System.EventHandler(" + OnSelectedItemChanged + ");" + Environment.NewLine;
 			temp = temp + base.GetSource(strParent);

@@ -40,6 +40,7 @@ namespace QuaviLor.Dul
 			temp = id + ".Maximum = " + Maximum.ToString() + ";" + Environment.NewLine;
 			temp = temp + id + ".Minimum = " + Minimum.ToString() + ";" + Environment.NewLine;
 			temp = temp + id + ".Value = " + Value.ToString() + ";" + Environment.NewLine;
+			temp = temp + id + ".Step = " + Step.ToString() + ";" + Environment.NewLine;
 			temp = temp + base.GetSource(strParent);
 			return temp;
 		}

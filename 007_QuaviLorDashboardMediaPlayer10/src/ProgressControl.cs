@@ -78,8 +78,10 @@ namespace QuaviLor.Dashboard.MediaPlayer10
             {
                 Height = 8;
             }
-            // Rebuilt on every resize so the gradient covers the new size; brushes built earlier
-            // are not disposed.
+            // Rebuilt on every resize so the gradient covers the new size; the brush built before
+            // is disposed.
+            if (_backBrush != null)
+                _backBrush.Dispose();
             _backBrush = new LinearGradientBrush
                 (new Rectangle(0, 0, Width, Height), Color.FromArgb(156, 163, 176), Color.FromArgb(236, 236, 238),
                 LinearGradientMode.Vertical);
@@ -91,8 +93,9 @@ namespace QuaviLor.Dashboard.MediaPlayer10
             double mod = e.X;
             mod /= Width;
             // Pixels back to percent, e.g. a click at x = 150 on a 200 pixel bar gives Value 75.
-            // The click sets _value directly, so the Value setter does not run.
-            _value = Convert.ToInt32(mod * 100);
+            // The click sets _value directly, so the Value setter does not run. A release outside
+            // the bar (the mouse is captured) gives 0 or 100.
+            _value = Math.Max(0, Math.Min(100, Convert.ToInt32(mod * 100)));
             Invalidate();
             if (ValueChanged != null)
             {

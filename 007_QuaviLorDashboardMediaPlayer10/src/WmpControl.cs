@@ -49,6 +49,7 @@ namespace QuaviLor.Dashboard.MediaPlayer10
 			p.TextColor = this.v2colTitleColor;
 			p.InitializeForm();
 			p.ShowDialog( this );
+			p.Dispose();
 			this.ResumeAutoHide();
 		}
 
@@ -103,7 +104,7 @@ namespace QuaviLor.Dashboard.MediaPlayer10
 			this.wmp.Size = new System.Drawing.Size(140, 115);
 			this.wmp.TabIndex = 17;
 			this.wmp.Visible = false;
-			this.wmp.ModeChange += new AxWMPLib._WMPOCXEvents_ModeChangeEventHandler(this.wmp_ModeChange);
+			this.wmp.PlayStateChange += new AxWMPLib._WMPOCXEvents_PlayStateChangeEventHandler(this.wmp_PlayStateChange);
 			this.wmp.MediaChange += new AxWMPLib._WMPOCXEvents_MediaChangeEventHandler(this.wmp_MediaChange);
 			// 
 			// buttonsPanel1
@@ -253,8 +254,8 @@ namespace QuaviLor.Dashboard.MediaPlayer10
 				string[] ss = (string[])e.Data.GetData(DataFormats.FileDrop);
 				// Only the first dropped file is played.
 				string fileName = ss[0];
-				string strExtension = Path.GetExtension ( fileName);
-				// Extensions must match these lowercase strings exactly.
+				string strExtension = Path.GetExtension ( fileName).ToLower();
+				// Extensions are compared in lower case, so ".MP3" plays as ".mp3" does.
 				if ( strExtension == ".mp3" |
 					strExtension == ".wav" |
 					strExtension == ".mpg" |
@@ -323,7 +324,7 @@ namespace QuaviLor.Dashboard.MediaPlayer10
 			{}
 		}
 
-		private void wmp_ModeChange(object sender, AxWMPLib._WMPOCXEvents_ModeChangeEvent e)
+		private void wmp_PlayStateChange(object sender, AxWMPLib._WMPOCXEvents_PlayStateChangeEvent e)
 		{
 			if ( this.wmp.playState == WMPLib.WMPPlayState.wmppsStopped | this.wmp.playState == WMPLib.WMPPlayState.wmppsMediaEnded )
 			{

@@ -44,6 +44,7 @@ namespace QuaviLor.Dashboard.NoteManager2
 			get { return _textBrush.Color; }
 			set 
 			{ 
+				_textBrush.Dispose();
 				_textBrush = new SolidBrush(value);
 				Invalidate();	
 			}

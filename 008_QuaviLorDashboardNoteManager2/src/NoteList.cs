@@ -125,8 +125,14 @@ namespace QuaviLor.Dashboard.NoteManager2
 			// stream past them.
 			int Build	= BitConverter.ToInt32(DBuild, 0);
 			int Rev		= BitConverter.ToInt32(DRev, 0);
-			DeserializeData(fs, Build, Rev);
-			fs.Close();
+			try
+			{
+				DeserializeData(fs, Build, Rev);
+			}
+			finally
+			{
+				fs.Close();
+			}
 		}
 					
 		public void SerializeData(FileStream fs)

@@ -238,6 +238,7 @@ namespace QuaviLor.Dashboard.NoteManager2
 			((NoteControl)sender).Hide();
 			((NoteControl)sender).Dispose();			
 			NoteControl n = new NoteControl(nf.Note, v2bmpComponentBackground, v2colTextColor);
+			nf.Dispose();
 			n.Parent = this;
 			n.Font	= v2fonComponentFont;
 			n.Left = 3;
@@ -303,7 +304,8 @@ namespace QuaviLor.Dashboard.NoteManager2
 			// and text 80 wide give x = 73 - 40 = 33.
 			int cX = Convert.ToInt32((Width / 2) - (SSize.Width / 2));
 			int cY = Convert.ToInt32((Height / 2) - (Font.Height / 2));
-			e.Graphics.DrawString("Add New Note", Font, new SolidBrush(_textColor), cX, cY);
+			using (SolidBrush sbText = new SolidBrush(_textColor))
+				e.Graphics.DrawString("Add New Note", Font, sbText, cX, cY);
 			base.OnPaint (e);
 		}
 	}

@@ -109,7 +109,7 @@ namespace QuaviLor.Dashboard.WeatherNetwork {
 			WeatherSerializer.Serialize (ref this.pcPrefs);
 
 			// Create new HTML document.
-			new Thread (new ThreadStart (CreateHTML)).Start();
+			BeginInvoke (new ThreadStart (CreateHTML));
 
 			// Resume autohide.
 			this.ResumeAutoHide();
@@ -166,6 +166,7 @@ namespace QuaviLor.Dashboard.WeatherNetwork {
 
 	/// <summary>
 	/// Rewrites weather.html in the temp folder on every call, then points the browser at it.
+	/// Callers queue it on the UI thread with BeginInvoke, since it drives the browser control.
 	/// </summary>
 	private void CreateHTML() {
 		// Create a new HTML document.
@@ -219,7 +220,7 @@ namespace QuaviLor.Dashboard.WeatherNetwork {
 	}
 
 	private void RefreshWeather(object sender, EventArgs e) {
-		new Thread(new ThreadStart(CreateHTML)).Start();
+		BeginInvoke(new ThreadStart(CreateHTML));
 	}
 
 	#region Control Code
@@ -263,13 +264,13 @@ namespace QuaviLor.Dashboard.WeatherNetwork {
 			timer1.Enabled = false;
 			timer2.Enabled = true;
 
-			new Thread (new ThreadStart (this.CreateHTML)).Start();
+			BeginInvoke (new ThreadStart (this.CreateHTML));
 		}
 	}
 
 	private void timer2_Tick(object sender, EventArgs e) {
 		if (!this.bSuspend)
-		new Thread(new ThreadStart(CreateHTML)).Start();
+		BeginInvoke(new ThreadStart(CreateHTML));
 	}
 	#endregion
 }

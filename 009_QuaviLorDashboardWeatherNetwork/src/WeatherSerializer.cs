@@ -45,8 +45,14 @@ namespace QuaviLor.Dashboard.WeatherNetwork
 			readerSettings.XmlResolver = null;
 			XmlReader xmlReader = XmlReader.Create(sw, readerSettings);
 
-			pcPrefs = (WeatherPrefs)(xmlSerializer.Deserialize(xmlReader));
-			sw.Close();
+			try
+			{
+				pcPrefs = (WeatherPrefs)(xmlSerializer.Deserialize(xmlReader));
+			}
+			finally
+			{
+				sw.Close();
+			}
 		}
 	}
 }

@@ -29,6 +29,7 @@ namespace DaldaTor
 				void * pString = Marshal.StringToHGlobalAnsi(strFile).ToPointer();
 				
 				IntPtr ret = new IntPtr(global::Module.SHExtractIconA((sbyte*)pString, bSmall));
+				Marshal.FreeHGlobal(new IntPtr(pString));
 				
 				// The icon wraps the returned handle and does not own it.
 				tIcon = System.Drawing.Icon.FromHandle(ret);
@@ -51,6 +52,8 @@ namespace DaldaTor
 			
 			global::Module.SHFileOperationA((HWND__*)hParent.ToPointer(), op, (sbyte*)pString,
 				(sbyte*)pString2);
+			Marshal.FreeHGlobal(new IntPtr(pString));
+			Marshal.FreeHGlobal(new IntPtr(pString2));
 		}
 		
 	}

@@ -579,8 +579,10 @@ namespace QuaviLor.Dashboard.Themer
 						if(reader.GetAttribute("version") == "3.0")
 						{
 							ThemePrefs_V2 tv2 = new ThemePrefs_V2();
-							// The file is read a second time by XmlSerializer. Its
-							// DashboardThemeException is not caught here and reaches the caller.
+							// The scan is done, so the reader is closed before the file is read a
+							// second time by XmlSerializer. Its DashboardThemeException is not caught
+							// here and reaches the caller.
+							reader.Close();
 							ThemeSerializer_V2.Deserialize(ref tv2, Application.StartupPath + "\\Themes\\" + strCurrentTheme + "\\theme.xml");
 							ReturnThemeV2(strCurrentTheme, ref tv2);
 						}
@@ -593,8 +595,8 @@ namespace QuaviLor.Dashboard.Themer
 						break;
 					}
 				}
-				// This runs even after the Close in the else branch. Closing an XmlTextReader
-				// twice is allowed.
+				// This runs even after the Close in either branch. Closing an XmlTextReader twice
+				// is allowed.
 				reader.Close();
 			}
 		}
@@ -673,7 +675,7 @@ namespace QuaviLor.Dashboard.Themer
 			this.bmpScrollButtonDownDown = this.bmpScrollButtons.Clone(new Rectangle(95, 0, 19, 19), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
 			// Prepare the system buttons
-			this.bmpShutdownButton = this.bmpSystemButtons.Clone(new Rectangle(0, 0, 16, 16), System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+			this.bmpShutdownButton = this.bmpSystemButtons.Clone(new Rectangle(0, 0, 16, 16), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			this.bmpShutdownButtonHighlight = this.bmpSystemButtons.Clone(new Rectangle(16, 0, 16, 16), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			this.bmpShutdownButtonDown = this.bmpSystemButtons.Clone(new Rectangle(32, 0, 16, 16), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			this.bmpRestartButton = this.bmpSystemButtons.Clone(new Rectangle(48, 0, 16, 16), System.Drawing.Imaging.PixelFormat.Format32bppArgb);

@@ -33,6 +33,7 @@ namespace QuaviLor.Dashboard.Themer
 			}
 			catch(InvalidOperationException)
 			{
+				f.Close();
 				throw new DashboardThemeException("The theme file could not be loaded.");
 			}
 			f.Close();

@@ -68,15 +68,19 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 
 		/// <summary>
 		/// Fixed 500 pixels wide; items stretch it to their bounds when drawing. Each call replaces
-		/// bmpBg without disposing the old bitmap.
+		/// bmpBg and disposes the old bitmap.
 		/// </summary>
 		public void CreateActiveBackground(int nItemHeight)
 		{
+			if (bmpBg != null)
+				bmpBg.Dispose();
 			bmpBg = new System.Drawing.Bitmap(500, nItemHeight);
 			System.Drawing.Graphics grfxBg = System.Drawing.Graphics.FromImage(bmpBg);
 			System.Drawing.Drawing2D.LinearGradientBrush lgbBg = new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Rectangle(0, 0, 500, nItemHeight), startColor, endColor, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 
 			grfxBg.FillRectangle(lgbBg, 0, 0, 500, nItemHeight);
+			lgbBg.Dispose();
+			grfxBg.Dispose();
 		}
 		#endregion
 	}

@@ -73,11 +73,15 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 		/// </summary>
 		public void CreateActiveBackground(int nItemHeight)
 		{
+			if (bmpBg != null)
+				bmpBg.Dispose();
 			bmpBg = new Bitmap(500, nItemHeight);
 			Graphics grfxBg = Graphics.FromImage(bmpBg);
 			System.Drawing.Drawing2D.LinearGradientBrush lgbBg = new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Rectangle(0, 0, 500, nItemHeight), startColor, endColor, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 
 			grfxBg.FillRectangle(lgbBg, 0, 0, 500, nItemHeight);
+			lgbBg.Dispose();
+			grfxBg.Dispose();
 		}
 		#endregion
 	}

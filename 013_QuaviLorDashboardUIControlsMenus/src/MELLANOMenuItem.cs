@@ -115,7 +115,8 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 			// If there is no host menu or font, the fallback is Tahoma 8.5 for measuring only;
 			// OnDrawItem still reads Parent.Font and needs a host.
 			if(Parent == null || Parent.Font == null)
-				sfSize = e.Graphics.MeasureString(strText, new System.Drawing.Font("Tahoma", Convert.ToSingle(8.5)));
+				using (System.Drawing.Font fonMeasure = new System.Drawing.Font("Tahoma", Convert.ToSingle(8.5)))
+					sfSize = e.Graphics.MeasureString(strText, fonMeasure);
 			else
 				sfSize = e.Graphics.MeasureString(strText, Parent.Font);
 			
@@ -138,10 +139,6 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 		/// </summary>
 		protected override void OnDrawItem(System.Windows.Forms.DrawItemEventArgs e)
 		{
-			// Mono leaves NoAccelerator out of the state (Windows sets it for a menu used with the
-			// mouse); it is added here so that the state tests below see the same flags.
-			if((e.State & System.Windows.Forms.DrawItemState.NoAccelerator) == 0)
-				e = new System.Windows.Forms.DrawItemEventArgs(e.Graphics, e.Font, e.Bounds, e.Index, e.State | System.Windows.Forms.DrawItemState.NoAccelerator);
 			Rectangle oBounds = new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height);
 			StringFormat oSFormat = new StringFormat();
 			oSFormat.LineAlignment = System.Drawing.StringAlignment.Center;
@@ -158,11 +155,11 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 			else if(bTopLevel)
 			{
 				oSFormat.Alignment = System.Drawing.StringAlignment.Center;
-				// These tests need exact equality, so any extra state flag, such as
-				// ShowKeyboardCues, falls through to the plain branch.
-				if(e.State == (System.Windows.Forms.DrawItemState.NoAccelerator | System.Windows.Forms.DrawItemState.Selected) | e.State == (System.Windows.Forms.DrawItemState.NoAccelerator | System.Windows.Forms.DrawItemState.HotLight))
+				// These tests look at single flags, so other flags (NoAccelerator, which is left out
+				// when the keyboard cues are shown) make no difference.
+				if((e.State & System.Windows.Forms.DrawItemState.Selected) != 0 | (e.State & System.Windows.Forms.DrawItemState.HotLight) != 0)
 				{
-					if(e.State == (System.Windows.Forms.DrawItemState.NoAccelerator | System.Windows.Forms.DrawItemState.Selected))
+					if((e.State & System.Windows.Forms.DrawItemState.Selected) != 0)
 					{
 						// When the header is open, a small tapered shade made of stacked gradient
 						// rows is drawn in the right 6 to 14 pixels, outside the filled area.
@@ -198,7 +195,7 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 
 					// An open header's border runs one pixel past the bottom, which joins it to
 					// the drop-down. A hot-lit header is closed at the bottom.
-					if(e.State == (System.Windows.Forms.DrawItemState.NoAccelerator | System.Windows.Forms.DrawItemState.Selected))
+					if((e.State & System.Windows.Forms.DrawItemState.Selected) != 0)
 						e.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.ControlDark)), e.Bounds.Left, e.Bounds.Top, e.Bounds.Width-6, e.Bounds.Height);
 					else
 						e.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.ControlDark)), e.Bounds.Left, e.Bounds.Top, e.Bounds.Width-6, e.Bounds.Height-1);
@@ -215,16 +212,16 @@ namespace QuaviLor.Dashboard.UI.Controls.Menus
 			}
 			else
 			{
-				// Exact-match state tests again; the checked branch draws the same as the selected
-				// branch, so no check mark appears.
-				if(e.State == (System.Windows.Forms.DrawItemState.NoAccelerator | System.Windows.Forms.DrawItemState.Checked | System.Windows.Forms.DrawItemState.Selected)) 
+				// Flag tests again; the checked branch draws the same as the selected branch, so no
+				// check mark appears.
+				if((e.State & (System.Windows.Forms.DrawItemState.Checked | System.Windows.Forms.DrawItemState.Selected)) == (System.Windows.Forms.DrawItemState.Checked | System.Windows.Forms.DrawItemState.Selected)) 
 				{
           e.Graphics.DrawImage(Parent.bmpActiveBackground, oBounds.Left, oBounds.Top, e.Bounds.Width, e.Bounds.Height);
 					e.Graphics.DrawRectangle(System.Drawing.Pens.Silver, e.Bounds.Left, e.Bounds.Top, e.Bounds.Width-1, e.Bounds.Height-1);
 					// The leading spaces push the text past the side strip and the icon.
 					e.Graphics.DrawString("       "+strText, Parent.Font, new System.Drawing.SolidBrush(Parent.FontColor), oBounds, oSFormat);
 				}
-				else if(e.State == (System.Windows.Forms.DrawItemState.NoAccelerator | System.Windows.Forms.DrawItemState.Selected))
+				else if((e.State & System.Windows.Forms.DrawItemState.Selected) != 0)
 				{
 					e.Graphics.DrawImage(Parent.bmpActiveBackground, oBounds.Left, oBounds.Top, e.Bounds.Width, e.Bounds.Height);
 					e.Graphics.DrawRectangle(System.Drawing.Pens.Silver, e.Bounds.Left, e.Bounds.Top, e.Bounds.Width-1, e.Bounds.Height-1);

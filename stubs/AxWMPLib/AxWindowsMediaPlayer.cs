@@ -10,13 +10,13 @@ using WMPLib;
 
 namespace AxWMPLib
 {
-	public delegate void _WMPOCXEvents_ModeChangeEventHandler(object sender, _WMPOCXEvents_ModeChangeEvent e);
+	public delegate void _WMPOCXEvents_PlayStateChangeEventHandler(object sender, _WMPOCXEvents_PlayStateChangeEvent e);
 	public delegate void _WMPOCXEvents_MediaChangeEventHandler(object sender, _WMPOCXEvents_MediaChangeEvent e);
 
 	/// <summary>
-	/// Raised with ModeChange.
+	/// Raised with PlayStateChange.
 	/// </summary>
-	public class _WMPOCXEvents_ModeChangeEvent
+	public class _WMPOCXEvents_PlayStateChangeEvent
 	{
 	}
 
@@ -28,12 +28,12 @@ namespace AxWMPLib
 	}
 
 	/// <summary>
-	/// The player control. ModeChange is raised whenever the play state changes, MediaChange
+	/// The player control. PlayStateChange is raised whenever the play state changes, MediaChange
 	/// whenever the current media changes. Setting currentMedia or currentPlaylist starts playing.
 	/// </summary>
 	public class AxWindowsMediaPlayer : Control, ISupportInitialize
 	{
-		public event _WMPOCXEvents_ModeChangeEventHandler ModeChange;
+		public event _WMPOCXEvents_PlayStateChangeEventHandler PlayStateChange;
 		public event _WMPOCXEvents_MediaChangeEventHandler MediaChange;
 
 		private IWMPPlaylistCollection pcPlaylists = new IWMPPlaylistCollection();
@@ -165,8 +165,8 @@ namespace AxWMPLib
 			if (psNew == psState)
 				return;
 			psState = psNew;
-			if (ModeChange != null)
-				ModeChange(this, new _WMPOCXEvents_ModeChangeEvent());
+			if (PlayStateChange != null)
+				PlayStateChange(this, new _WMPOCXEvents_PlayStateChangeEvent());
 		}
 
 		/// <summary>

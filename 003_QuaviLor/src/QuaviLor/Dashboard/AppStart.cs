@@ -42,6 +42,9 @@ namespace QuaviLor.Dashboard
                 {
                     try
                     {
+                        // No file named: reported like a missing file.
+                        if (args.Length < 2)
+                            throw new FileNotFoundException();
                         if (args[1].IndexOf("pims://") != -1)
                         {
                             ComponentInstall.InstallFromInternet(args[1]);
@@ -75,11 +78,12 @@ namespace QuaviLor.Dashboard
                 PrefsClass prefs = new PrefsClass();
                 PrefsSerializer.Deserialize(ref prefs);
 
-                // A legacy "Default" theme setting is migrated: the folder is deleted and the
-                // setting is rewritten to V12. Delete throws if the folder is absent.
+                // A legacy "Default" theme setting is migrated: the folder, if it is still there, is
+                // deleted and the setting is rewritten to V12.
                 if (prefs.pnPrefs.strCurrentTheme == "Default")
                 {
-                    Directory.Delete(Application.StartupPath + @"\Themes\Default", true);
+                    if (Directory.Exists(Application.StartupPath + @"\Themes\Default"))
+                        Directory.Delete(Application.StartupPath + @"\Themes\Default", true);
                     prefs.pnPrefs.strCurrentTheme = "V12";
                     PrefsSerializer.Serialize(ref prefs);
                 }
@@ -116,7 +120,8 @@ namespace QuaviLor.Dashboard
 
                 if (prefs.pnPrefs.strCurrentTheme == "Default")
                 {
-                    Directory.Delete(Application.StartupPath + @"\Themes\Default", true);
+                    if (Directory.Exists(Application.StartupPath + @"\Themes\Default"))
+                        Directory.Delete(Application.StartupPath + @"\Themes\Default", true);
                     prefs.pnPrefs.strCurrentTheme = "V12";
                     PrefsSerializer.Serialize(ref prefs);
                 }
@@ -128,6 +133,7 @@ namespace QuaviLor.Dashboard
 
                 mainForm = new MainForm(mainSplash);
                 Application.Run(mainForm);
+                GC.KeepAlive(runningMutex);
             }
         }
 
@@ -159,16 +165,16 @@ namespace QuaviLor.Dashboard
 
                 if (e.Exception.InnerException != null)
                 {
-                    // The inner exception is scanned first. The outer scan still runs, so one
-                    // crash can add two ignore entries for the same name. Under Mono a wrapper
-                    // frame has no method; such frames are skipped.
+                    // The inner exception is scanned first; the outer scan runs only when it names
+                    // no component. Under Mono a wrapper frame has no method; such frames are
+                    // skipped.
                     stackTrace = new StackTrace(e.Exception.InnerException);
 				
                     for (int i=0;i<stackTrace.FrameCount;i++)
                     {
                         if (stackTrace.GetFrame(i).GetMethod() != null && eh.IsThisFromAComponent(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
                         {
-                            AssemblyIgnoreLoad ail = new AssemblyIgnoreLoad(e.Exception.InnerException.GetType().FullName, e.Exception.Message, name, true);
+                            AssemblyIgnoreLoad ail = new AssemblyIgnoreLoad(e.Exception.InnerException.GetType().FullName, e.Exception.InnerException.Message, name, true);
                             mainForm.ExceptedComponents.Add(ail);
                 
                             inComponent = true;
@@ -179,7 +185,7 @@ namespace QuaviLor.Dashboard
 				
                 stackTrace = new StackTrace(e.Exception);
 			
-                for (int i=0;i<stackTrace.FrameCount;i++)
+                for (int i=0;!inComponent && i<stackTrace.FrameCount;i++)
                 {
                     if (stackTrace.GetFrame(i).GetMethod() != null && eh.IsThisFromAComponent(stackTrace.GetFrame(i).GetMethod().DeclaringType.Assembly.CodeBase, ref name))
                     {

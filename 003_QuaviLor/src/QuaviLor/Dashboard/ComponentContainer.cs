@@ -752,6 +752,13 @@ namespace QuaviLor.Dashboard
 								foundType = true;
 								break;
 							}
+							// A failure that InitializeSingleComponent reported has removed the component.
+							if (!alComponents.Contains(objComponentObject))
+							{
+								assIgnore = new AssemblyIgnoreLoad("System.Exception", "Component could not load", DLLPath, true);
+								foundType = true;
+								break;
+							}
 
 							((IComponentInterface)alComponents[alComponents.Count-1]).CreateComponentMenu();
 							((IComponentInterface)alComponents[alComponents.Count-1]).MergeOldMenu();
@@ -931,9 +938,8 @@ namespace QuaviLor.Dashboard
 					((IComponentInterface)alComponents[y]).ClosingComponent();
 					((IComponentInterface)alComponents[y]).Hide();
 					((IComponentInterface)alComponents[y]).Dispose();
-					// After RemoveAt the loop still increases y, so a component right after a
-					// removed match is not checked.
-					alComponents.RemoveAt(y);
+					// y is stepped back, so the component that moves into its place is checked too.
+					alComponents.RemoveAt(y--);
 					ReTagComponents();
 					if(base.Parent is OuterComponentContainer)
 						((OuterComponentContainer)base.Parent).CheckControlHeight();
@@ -1516,7 +1522,12 @@ namespace QuaviLor.Dashboard
 				// drop point is inside this panel's bounds, edges included.
 				if(pControlPoint.X >= ((IComponentInterface)alComponents[i]).Left & pControlPoint.X <= (((IComponentInterface)alComponents[i]).Left + ((IComponentInterface)alComponents[i]).Width) && pControlPoint.Y >= ((IComponentInterface)alComponents[i]).Top & pControlPoint.Y <= (((IComponentInterface)alComponents[i]).Top + ((IComponentInterface)alComponents[i]).Height))
 				{
+					// The dragged panel itself is under the drop point too; it is no target.
+					if(((IComponentInterface)alComponents[i]).Tag == System.Convert.ToInt32(strTag))
+						continue;
 					this.ComponentDragged(((IComponentInterface)alComponents[i]).Tag, System.Convert.ToInt32(strTag), pControlPoint.Y);
+					// The reorder has retagged and restacked the panels, so strTag is stale.
+					break;
 				}
 			}
 			this.ReTagComponents();

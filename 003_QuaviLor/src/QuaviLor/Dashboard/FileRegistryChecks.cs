@@ -34,6 +34,8 @@ namespace QuaviLor.Dashboard
                 rkQuaviLor.SetValue("FirstRun", "true");
                 rkQuaviLor.Close();
             }
+            else
+                rkQuaviLor.Close();
         }
     }
 }

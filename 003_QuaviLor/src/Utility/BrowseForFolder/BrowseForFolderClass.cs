@@ -19,6 +19,8 @@ namespace Utility.BrowseForFolder
 		/// <returns>A string that is the folder chosen.</returns>
 		public string BrowseForFolder(string title) 
 		{
+            if (myFolderBrowser != null)
+                myFolderBrowser.Dispose();
             myFolderBrowser = new System.Windows.Forms.FolderBrowserDialog();
 			myFolderBrowser.Description = title;
 			// The dialog result is ignored, so Cancel returns whatever SelectedPath holds.

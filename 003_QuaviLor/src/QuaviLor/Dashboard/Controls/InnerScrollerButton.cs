@@ -90,6 +90,7 @@ namespace QuaviLor.Dashboard.Controls
 				GraphicsUnit.Pixel,
 				Attr
 			);
+			Attr.Dispose();
 		}
 
 		/// <summary>
