@@ -361,7 +361,7 @@ namespace QuaviLor.Dashboard.MediaPlayer10
                 // layout.
                 if ( Path.IsPathRooted ( this.wmp.currentMedia.sourceURL ))
 				{
-					string strExtension = Path.GetExtension ( this.wmp.currentMedia.sourceURL);
+					string strExtension = Path.GetExtension ( this.wmp.currentMedia.sourceURL).ToLower();
 					if ( strExtension == ".mp3" |
 						strExtension == ".wav" |
 						strExtension == ".wma" )

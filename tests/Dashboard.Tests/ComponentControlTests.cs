@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.CSharp;
@@ -19,6 +20,7 @@ namespace QuaviLor.Dashboard.Tests
 		private const string strUsings = "using System; using QuaviLor.Dashboard.Components; using QuaviLor.Dashboard.Components.Attributes;\n";
 		private const string strSourceA = strUsings + "[HasPrefs, InitialHeight(80)] public class CcTestA : ComponentControl { public override void InitializeControl() { base.InitializeControl(); AddContextMenuItem(\"A Item\", null); } public override void ShowPreferences() { Name = \"PrefsShown\"; } }";
 		private const string strSourceB = strUsings + "[InitialHeight(60)] public class CcTestB : ComponentControl { }";
+		private const string strSourceBad = strUsings + "public class CcTestBad : ComponentControl { public override void InitializeControl() { throw new Exception(); } }";
 
 		private static string strBuildDir;
 		private string strComponentDir = Path.Combine(Application.StartupPath, "Downloaded Components");
@@ -35,6 +37,7 @@ namespace QuaviLor.Dashboard.Tests
 				Directory.CreateDirectory(strBuildDir);
 				Compile("CcTestA.dll", strSourceA);
 				Compile("CcTestB.dll", strSourceB);
+				Compile("CcTestBad.dll", strSourceBad);
 			}
 			Directory.CreateDirectory(strComponentDir);
 			File.Copy(Path.Combine(strBuildDir, "CcTestA.dll"), Path.Combine(strComponentDir, "CcTestA.dll"), true);
@@ -99,6 +102,20 @@ namespace QuaviLor.Dashboard.Tests
 			typeof(Control).GetMethod(strEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, nX, nY, 0) });
 		}
 
+		private static ComponentButton MinMaxButton(ComponentControl c)
+		{
+			return (ComponentButton)typeof(ComponentControl).GetField("minMaxButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+		}
+
+		/// <summary>
+		/// A second CcTestB, loaded under B as an install loads it.
+		/// </summary>
+		private ComponentControl LoadAnotherB()
+		{
+			Assert.Null(cc.LoadSingleComponent(Path.Combine(strComponentDir, "CcTestB.dll")));
+			return cc.Controls.Cast<ComponentControl>().Single(c => c != a && c != b);
+		}
+
 		[Fact]
 		public void LoadedComponentIsLaidOutUnderTheOneBefore()
 		{
@@ -111,7 +128,7 @@ namespace QuaviLor.Dashboard.Tests
 		[Fact]
 		public void TitleBarButtonMinimisesAndRestores()
 		{
-			ComponentButton cbMinMax = (ComponentButton)typeof(ComponentControl).GetField("minMaxButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a);
+			ComponentButton cbMinMax = MinMaxButton(a);
 			cbMinMax.InvokeClick();
 			Assert.Equal(19, a.Height);
 			Assert.Equal(19, b.Top);
@@ -126,7 +143,7 @@ namespace QuaviLor.Dashboard.Tests
 		[Fact]
 		public void DragOntoAnotherComponentReordersAndKeepsTheMinimisedState()
 		{
-			((ComponentButton)typeof(ComponentControl).GetField("minMaxButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a)).InvokeClick();
+			MinMaxButton(a).InvokeClick();
 			Mouse(a, "OnMouseDown", 10, 5);
 			Mouse(a, "OnMouseMove", 10, 40);
 			Assert.True(a.BeingDragged);
@@ -142,6 +159,23 @@ namespace QuaviLor.Dashboard.Tests
 			Assert.True(ReadPrefs().igNonePin.ifFeature[1].Minimized);
 		}
 
+		/// <summary>
+		/// A minimised third component dropped on A's upper half, below its own height: after the
+		/// reorder A lies under the drop point, and must not be moved again.
+		/// </summary>
+		[Fact]
+		public void DropAboveAnotherMovesOnlyTheDraggedComponent()
+		{
+			ComponentControl c = LoadAnotherB();
+			MinMaxButton(c).InvokeClick();
+			Mouse(c, "OnMouseDown", 10, 5);
+			Mouse(c, "OnMouseMove", 10, -60);
+			System.Drawing.Point pDrop = c.PointToClient(cc.PointToScreen(new System.Drawing.Point(10, 30)));
+			Mouse(c, "OnMouseUp", pDrop.X, pDrop.Y);
+
+			Assert.Equal(new[] { 0, 19, 99 }, new[] { c.Top, a.Top, b.Top });
+		}
+
 		[Fact]
 		public void RemoveDropsComponentAndItsDependencies()
 		{
@@ -152,6 +186,23 @@ namespace QuaviLor.Dashboard.Tests
 			Assert.Single(pc.igNonePin.ifFeature);
 			Assert.Equal("CcTestA.dll", pc.igNonePin.ifFeature[0].DLLName);
 			Assert.Empty(pc.dcDepends.dDepends ?? new Dependency[0]);
+		}
+
+		[Fact]
+		public void RemoveByDllRemovesEveryComponentOfIt()
+		{
+			LoadAnotherB();
+			cc.RemoveSingleComponent("CcTestB.dll");
+			Assert.Equal(new Control[] { a }, cc.Controls.Cast<Control>());
+		}
+
+		[Fact]
+		public void SingleLoadOfAComponentThatFailsToStartIsReported()
+		{
+			AssemblyIgnoreLoad ail = null;
+			InstallerTests.CloseDialogsDuring(delegate { ail = cc.LoadSingleComponent(Path.Combine(strBuildDir, "CcTestBad.dll")); });
+			Assert.NotNull(ail);
+			Assert.Equal(new Control[] { a, b }, cc.Controls.Cast<Control>().OrderBy(c => c.Top));
 		}
 
 		[Fact]

@@ -46,6 +46,51 @@ namespace QuaviLor.Dashboard.Tests
 			}
 		}
 
+		/// <summary>
+		/// Form and control markup as the generated EXE shows it; the same creator builds twice.
+		/// </summary>
+		[Fact]
+		public void GeneratedFormFollowsItsMarkupAndACreatorBuildsAgain()
+		{
+			string strDir = Path.Combine(Path.GetTempPath(), "dultest" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(strDir);
+			try
+			{
+				string strProject = Path.Combine(strDir, "proj.xml");
+				File.WriteAllText(strProject, "<Assembly xmlns=\"" + strNs + "\"><Namespace>DulMarkup</Namespace><Target>EXE</Target>" +
+					"<Form formborderstyle=\"None\" startposition=\"CenterScreen\" onclosing=\"F_Closing\" onmousehover=\"F_Hover\"><Class>MarkupForm</Class>" +
+					"<Label id=\"lblBack\" text=\"Back\"/><Label id=\"lblFront\" text=\"Front\"/>" +
+					"<Listbox id=\"lstWords\"><Listitem text=\"Hello World\"/></Listbox>" +
+					"<Combobox id=\"cboEmpty\" onselecteditemchanged=\"F_Hover\"/><ImageList id=\"imlIcons\"/>" +
+					"<FlowPanel id=\"pnlFlow\" width=\"200\" height=\"100\"><Linklabel id=\"lnkHelp\" text=\"Help\"/><Radiogroup id=\"rgSize\"><Radio id=\"rbSmall\" text=\"Small\"/></Radiogroup></FlowPanel>" +
+					"<Code>void F_Closing(object s, CancelEventArgs e) {} void F_Hover(object s, EventArgs e) {}</Code></Form>" +
+					"<Form><Class>ImageForm</Class><Image id=\"imgLogo\" src=\"images\\logo.bmp\"/></Form></Assembly>");
+
+				DulCreator dulc = new DulCreator();
+				dulc.ProjectFile = strProject;
+				dulc.OutputFile = Path.Combine(strDir, "first.exe");
+				dulc.CreateAssembly();
+				dulc.OutputFile = Path.Combine(strDir, "second.exe");
+				dulc.CreateAssembly();
+
+				Assembly asm = Assembly.LoadFrom(dulc.OutputFile);
+				Assert.NotNull(asm.EntryPoint);
+				using (Form f = (Form)Activator.CreateInstance(asm.GetType("DulMarkup.MarkupForm")))
+				{
+					Assert.Equal(FormBorderStyle.None, f.FormBorderStyle);
+					Assert.Equal(FormStartPosition.CenterScreen, f.StartPosition);
+					Control[] aLabels = f.Controls.OfType<Label>().ToArray();
+					// Every control is brought to front in turn, so the later label lies on top.
+					Assert.True(f.Controls.GetChildIndex(aLabels.First(l => l.Text == "Front")) < f.Controls.GetChildIndex(aLabels.First(l => l.Text == "Back")));
+					Assert.Equal("Hello World", f.Controls.OfType<ListBox>().Single().Items[0]);
+				}
+			}
+			finally
+			{
+				Directory.Delete(strDir, true);
+			}
+		}
+
 		[Fact]
 		public void BrokenDulFileThrowsInvalidOperation()
 		{

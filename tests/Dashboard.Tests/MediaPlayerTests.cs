@@ -130,6 +130,9 @@ namespace QuaviLor.Dashboard.Tests
 			File.WriteAllText(strVideo, "");
 			Drop(strVideo);
 			Assert.Equal(192, wmp10.Height);
+
+			Drop(Wav("LOUD.WAV", 1));
+			Assert.Equal(68, wmp10.Height);
 		}
 
 		[Fact]
@@ -145,13 +148,20 @@ namespace QuaviLor.Dashboard.Tests
 		}
 
 		[Fact]
-		public void StopResetsTheProgress()
+		public void StopOrTheEndOfTheTitleResetsTheProgress()
 		{
 			Drop(Wav("song.wav", 3));
 			Pump(1500);
 			Control pc = (Control)Field(wmp10, "progressControl1");
 			Assert.True((int)pc.GetType().GetProperty("Value").GetValue(pc) > 0);
 			TransportButton("[]").PerformClick();
+			Assert.Equal(0, (int)pc.GetType().GetProperty("Value").GetValue(pc));
+			Assert.True(TransportButton(">").Visible);
+
+			// A title that plays to its end does the same.
+			Drop(Wav("short.wav", 1));
+			Pump(1800);
+			Assert.Equal("wmppsStopped", PlayState());
 			Assert.Equal(0, (int)pc.GetType().GetProperty("Value").GetValue(pc));
 			Assert.True(TransportButton(">").Visible);
 		}

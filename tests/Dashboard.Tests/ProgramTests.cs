@@ -243,7 +243,7 @@ namespace QuaviLor.Dashboard.Tests
 		{
 			string strDul = Path.Combine(Path.GetTempPath(), "Pt" + Guid.NewGuid().ToString("N") + ".dul");
 			File.WriteAllText(strDul, "<Assembly xmlns=\"http://www.schemas.example/xml/schema/dul.xsd\"><Namespace>PtDul</Namespace><Target>DLL</Target>"
-				+ "<Version><AssemblyTitle>Pt</AssemblyTitle><AssemblyVersion>1.0.0.0</AssemblyVersion></Version>"
+				+ "<Version><AssemblyTitle>Pt \u2013 cached</AssemblyTitle><AssemblyVersion>1.0.0.0</AssemblyVersion></Version>"
 				+ "<DashboardComponent><Class>PtDulComponent</Class></DashboardComponent></Assembly>");
 
 			string strBinary = new DulComponents().GetComponentBinary(strDul);
@@ -262,7 +262,9 @@ namespace QuaviLor.Dashboard.Tests
 		public void FirstRunWritesTheDefaultSetAndRestartsThroughDbstart()
 		{
 			string strHome = Path.Combine(Path.GetTempPath(), "ptfirstrun-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(strHome);
+			// A prefs.xml left from an old version, whose theme folder is gone.
+			Directory.CreateDirectory(Path.Combine(strHome, ".config/Dashboard"));
+			File.WriteAllText(Path.Combine(strHome, ".config/Dashboard/prefs.xml"), "<Dashboard><Prefs><CurrentTheme>Default</CurrentTheme></Prefs></Dashboard>");
 			ProcessStartInfo psi = new ProcessStartInfo("mono", "dashboard.exe");
 			psi.WorkingDirectory = Application.StartupPath;
 			psi.UseShellExecute = false;
