@@ -44,7 +44,7 @@ namespace AxSHDocVw
 		public void EndInit() { }
 
 		/// <summary>
-		/// Shows the address and, for a local file (path or file:// URL), its text. Safe from any thread.
+		/// Shows the address and, for a local file (path or file:// URL), its text.
 		/// </summary>
 		public void Navigate(string URL, ref object Flags, ref object TargetFrameName, ref object PostData, ref object Headers)
 		{
@@ -55,17 +55,7 @@ namespace AxSHDocVw
 			else if (!Uri.TryCreate(URL, UriKind.Absolute, out uri))
 				strPath = URL;
 			string strText = (strPath != null && File.Exists(strPath)) ? File.ReadAllText(strPath) : "";
-			if (InvokeRequired)
-				BeginInvoke(new ShowPageHandler(ShowPage), new object[] { URL, strText });
-			else
-				ShowPage(URL, strText);
-		}
-
-		private delegate void ShowPageHandler(string strURL, string strText);
-
-		private void ShowPage(string strURL, string strText)
-		{
-			lblAddress.Text = strURL;
+			lblAddress.Text = URL;
 			txtPage.Text = strText.Replace("\r\n", "\n").Replace("\n", "\r\n");
 		}
 	}
